@@ -1,0 +1,12 @@
+/*
+ * Supplies a dictionary of LanguageResource objects keyed by string.
+ */
+using System.Collections.Generic;
+
+namespace BrivoVia.Localization
+{
+    public interface ILocaliationResource
+    {
+        Dictionary<string, LanguageResource> GetLanguageResources();
+    }
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class InventoryItemSelector : MonoBehaviour
+{
+    public LocalizedText potionName;
+    public LocalizedText potionDesc;
+}

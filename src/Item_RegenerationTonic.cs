@@ -1,0 +1,27 @@
+/*
+ * Drinking restores three hit points at every strength; only the shared tonic cooldown differs:
+ * base 30, 20 or 10 for strengths 1, 2 and 3.
+ */
+using UnityEngine;
+
+public class Item_RegenerationTonic : Potion
+{
+	public override void OnDrink()
+	{
+		switch (strength)
+		{
+			case 2:
+				CharacterHitPoints.Instance.Regenerate(3);
+				Potion.tonicCooldown = 20;
+				break;
+			case 3:
+				CharacterHitPoints.Instance.Regenerate(3);
+				Potion.tonicCooldown = 10;
+				break;
+			default:
+				CharacterHitPoints.Instance.Regenerate(3);
+				Potion.tonicCooldown = 30;
+				break;
+		}
+	}
+}

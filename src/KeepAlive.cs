@@ -1,0 +1,12 @@
+/*
+ * Keeps this GameObject alive across scene loads once its Start runs.
+ */
+using UnityEngine;
+
+public class KeepAlive : MonoBehaviour {
+
+    void Start()
+    {
+        DontDestroyOnLoad(gameObject);
+    }
+}

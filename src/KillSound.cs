@@ -1,0 +1,15 @@
+using UnityEngine;
+
+public class KillSound : MonoBehaviour {
+    private bool played;
+    
+    void Update() {
+        if(audio.isPlaying) {
+            played = true;
+        } else {
+            if (played) {
+                Destroy(gameObject);
+            }
+        }
+    }
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class Magnet : MonoBehaviour {
+    void Update() {
+        transform.position = CharacterController.instance.transform.position;
+    }
+}

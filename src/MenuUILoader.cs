@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class MenuUILoader : MonoBehaviour
+{
+    public string menuSceneName = "Menu";
+
+    void Start()
+    {
+        Application.LoadLevelAdditive(menuSceneName);
+    }
+}

@@ -1,0 +1,22 @@
+/*
+ * Hips-slot equipable whose equip, update and unequip hooks run nothing.
+ */
+using UnityEngine;
+
+public class Pants : HipsItem
+{
+	public override void OnEquip()
+	{
+		
+	}
+	
+	public override void OnUpdate()
+	{
+		
+	}
+
+	public override void OnUnequip()
+	{
+
+	}
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class TutorialResetter : MonoBehaviour
+{
+    public void ResetTutorial()
+    {
+        TutorialController.instance.ForcePlayTutorial();
+    }
+}
