@@ -41,7 +41,7 @@ public class AlchemyItem : MonoBehaviour
             nameKey += "." + p.strength; //Add strenght to name key
         potionName.LocalizationKeyChange(nameKey);
         if (p.subtype == PotionType.Defence)
-            potionDesc.SetParams(p.strength);
+            potionDesc.SetParams(new object[] { p.strength });
         potionDesc.LocalizationKeyChange("menu.alchemy.potionDescription." + p.potionBaseClass);
     }
 

@@ -39,6 +39,7 @@ public enum PotionType
 {
     Brew,
     Tonic,
+    Defence = Brew,
 };
 
 public enum EquipableItemSlot

@@ -42,6 +42,7 @@ public class HighscoresManager : MonoBehaviour
     void Awake ()
     {
         Highscores.AddGameManifest(highscoresTag, 1);
+        GetHighscore();
     }
     
     void Start()

@@ -5,6 +5,7 @@ public class Quest
 {
     public enum Type {
         Run,
+        Persistent = Run,
         Total
     }
 

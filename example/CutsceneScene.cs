@@ -1,0 +1,9 @@
+namespace Example
+{
+    public static class CutsceneScene
+    {
+        public static void Build()
+        {
+        }
+    }
+}

@@ -1,0 +1,10 @@
+// Placeholder until the Menu scene is written.
+namespace Example
+{
+    public static class MenuScene
+    {
+        public static void Build()
+        {
+        }
+    }
+}

@@ -1,0 +1,142 @@
+/*
+ * Lists the bag's potions (one InventoryListItem per kind, with its count), keeps one selected and
+ * shows it in the InventoryItemSelector, starts dragging the pressed item with the
+ * InventoryDragItem, and equips a potion into a free InventoryBeltSlot of its type. On its first
+ * show it puts the saved belt and tonic back into their slots.
+ */
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.EventSystems;
+
+public class InventoryPanel : MonoBehaviour
+{
+    public Action<Potion> OnCurrentPotionChange;
+    public RectTransform itemsList;
+    public GameObject listItemPrefab;
+    public InventoryItemSelector itemSelector;
+    public InventoryDragItem dragItem;
+
+    private Potion selectedPotion;
+    private bool equipmentRestored;
+
+    void OnEnable()
+    {
+        StartCoroutine(ShowBag());
+    }
+
+    void Update()
+    {
+        if (Input.GetMouseButtonDown(0))
+        {
+            List<RaycastResult> results = new List<RaycastResult>();
+            PointerEventData ped = new PointerEventData(EventSystem.current);
+            ped.position = Input.mousePosition;
+            EventSystem.current.RaycastAll(ped, results);
+            foreach (var res in results)
+            {
+                var item = res.gameObject.GetComponentInParent<InventoryListItem>();
+                if (item != null)
+                {
+                    item.Select();
+                    dragItem.SetupImages(selectedPotion);
+                    dragItem.gameObject.SetActive(true);
+                    break;
+                }
+            }
+        }
+    }
+
+    public Potion GetSelectedPotion()
+    {
+        return selectedPotion;
+    }
+
+    public void SelectPotion(Potion p)
+    {
+        selectedPotion = p;
+        string nameKey = "menu.alchemy.potionName." + p.potionBaseClass;
+        if (p.subtype == PotionType.Brew)
+            nameKey += "." + p.strength;
+        itemSelector.potionName.LocalizationKeyChange(nameKey);
+        itemSelector.potionDesc.SetParams(new object[] { p.strength });
+        itemSelector.potionDesc.LocalizationKeyChange("menu.alchemy.potionDescription." + p.potionBaseClass);
+
+        if (OnCurrentPotionChange != null)
+            OnCurrentPotionChange(p);
+    }
+
+    public void UpdateItemsList()
+    {
+        for (int i = itemsList.childCount - 1; i >= 0; i--)
+        {
+            Destroy(itemsList.GetChild(i).gameObject);
+        }
+
+        InventoryListItem toSelect = null;
+        var kinds = new Dictionary<string, InventoryListItem>();
+        foreach (var p in CharacterInventory.instance.bag)
+        {
+            string kind = p.potionBaseClass + "." + p.strength;
+            if (kinds.ContainsKey(kind))
+                continue;
+
+            var go = (GameObject)Instantiate(listItemPrefab);
+            go.transform.SetParent(itemsList);
+            go.transform.localScale = Vector3.one;
+            var item = go.GetComponent<InventoryListItem>();
+            item.Init(this, p, CharacterInventory.instance.bag.FindAll(x => x.potionBaseClass + "." + x.strength == kind).Count);
+            kinds[kind] = item;
+
+            if (toSelect == null || (selectedPotion != null && kind == selectedPotion.potionBaseClass + "." + selectedPotion.strength))
+                toSelect = item;
+        }
+
+        itemSelector.gameObject.SetActive(toSelect != null);
+        if (toSelect != null)
+        {
+            toSelect.Select();
+        }
+        else
+        {
+            selectedPotion = null;
+            InventoryListItem.selected = null;
+        }
+    }
+
+    public void Equip(Potion p)
+    {
+        SelectPotion(p);
+        var slots = new List<InventoryBeltSlot>(FindObjectsOfType<InventoryBeltSlot>());
+        slots.RemoveAll(x => x.allowedPotionType != p.subtype);
+        var slot = slots.Find(x => x.IsEmpty());
+        if (slot == null && slots.Count > 0)
+            slot = slots[0];
+        if (slot != null)
+            slot.EquipSelectedPotion();
+    }
+
+    IEnumerator ShowBag()
+    {
+        yield return null; //The belt slots start first
+
+        if (!equipmentRestored)
+        {
+            equipmentRestored = true;
+            var equipment = CharacterInventory.instance.personalEquipment;
+            var saved = new List<Potion>(equipment.potionBelt);
+            if (equipment.tonic != null)
+                saved.Add(equipment.tonic);
+            equipment.potionBelt.Clear();
+            equipment.tonic = null;
+
+            foreach (var p in saved)
+            {
+                CharacterInventory.instance.addItem(p, 1);
+                Equip(p);
+            }
+        }
+        UpdateItemsList();
+    }
+}

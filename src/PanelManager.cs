@@ -1,0 +1,75 @@
+/*
+ * Opens and closes the panels below it: one current panel, the one before it for going back, and
+ * one overlay (the tutorial text) shown over whatever is current. At Awake every panel below gets
+ * the manager, is initialized, hooked to its TutorialOverlays and hidden at once.
+ */
+using UnityEngine;
+
+public class PanelManager : MonoBehaviour
+{
+    public IPanel currentPanel;
+
+    IPanel previousPanel;
+    IPanel overlayPanel;
+
+    void Awake()
+    {
+        foreach (Panel panel in GetComponentsInChildren<Panel>(true))
+        {
+            panel.SetManager(this);
+            panel.Init();
+            foreach (TutorialOverlay overlay in panel.GetComponentsInChildren<TutorialOverlay>(true))
+            {
+                panel.OnShow += overlay.OnPanelShow;
+            }
+            panel.SetState(false);
+        }
+    }
+
+    void Update()
+    {
+        if (Input.GetKeyDown(KeyCode.Escape) && currentPanel != null)
+        {
+            ClosePanel(currentPanel);
+        }
+    }
+
+    public void ShowPanel(IPanel panel)
+    {
+        if (panel == currentPanel)
+        {
+            return;
+        }
+        if (currentPanel != null)
+        {
+            currentPanel.Hide();
+        }
+        previousPanel = currentPanel;
+        currentPanel = panel;
+        panel.Show();
+    }
+
+    public void ShowOverlay(IPanel panel)
+    {
+        overlayPanel = panel;
+        panel.Show();
+    }
+
+    public void ClosePanel(IPanel panel)
+    {
+        if (panel == overlayPanel)
+        {
+            overlayPanel = null;
+            panel.Hide();
+        }
+        else if (panel == currentPanel && panel.IsBackButton())
+        {
+            ShowPanel(previousPanel);
+        }
+    }
+
+    public void CloseCurrentPanel()
+    {
+        ClosePanel(overlayPanel != null ? overlayPanel : currentPanel);
+    }
+}
