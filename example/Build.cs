@@ -125,6 +125,12 @@ namespace Example
             }
         }
 
+        // A root object of the scene being built, before it wakes (for a scene built on another's objects).
+        public static GameObject Root(string name)
+        {
+            return asleep.Find(go => go.name == name);
+        }
+
         static GameObject Place(GameObject go, Transform parent, Type[] components)
         {
             if (parent == null)

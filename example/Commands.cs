@@ -1,7 +1,6 @@
 // The typed commands: each line is what the player does (or asks to see), fed to the stand-in engine.
 using System;
 using System.Collections;
-using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -27,11 +26,11 @@ namespace Example
             {
                 switch (words[0])
                 {
-                    case "wait": Host.Run(float.Parse(arg, System.Globalization.CultureInfo.InvariantCulture)); break;
-                    case "key": Host.PressKey(Enum.Parse<KeyCode>(arg, true)); Host.Step(); break;
+                    case "wait": Host.Run(Seconds(arg)); break;
+                    case "key": Host.PressKey(Key(arg)); Host.Step(); break;
                     case "swipe": Swipe(arg); break;
                     case "doubletap": for (int i = 0; i < 4; i++) { Host.SetPointer(Centre(), i % 2 == 0); Host.Step(); } break;
-                    case "click": Click(Find(arg), output); break;
+                    case "click": Click(Find(arg)); break;
                     case "drag": Drag(Find(arg), Find(words.Length > 2 ? words[2] : null)); break;
                     case "screen": Screen(output); break;
                     case "inspect": Inspect(Find(arg), output); break;
@@ -50,9 +49,33 @@ namespace Example
             return new Vector3(UnityEngine.Screen.width / 2, UnityEngine.Screen.height / 2, 0f);
         }
 
+        static float Seconds(string text)
+        {
+            float seconds;
+            if (!float.TryParse(text, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out seconds))
+            {
+                throw new ArgumentException("wait needs seconds");
+            }
+            return seconds;
+        }
+
+        static KeyCode Key(string name)
+        {
+            KeyCode key;
+            if (name == null || !Enum.TryParse(name, true, out key))
+            {
+                throw new ArgumentException("unknown key " + name);
+            }
+            return key;
+        }
+
         static GameObject Find(string name)
         {
-            GameObject go = name == null ? null : GameObject.Find(name);
+            if (name == null)
+            {
+                throw new ArgumentException("an object name is missing");
+            }
+            GameObject go = GameObject.Find(name);
             if (go == null)
             {
                 throw new ArgumentException("no active object named " + name);
@@ -60,7 +83,7 @@ namespace Example
             return go;
         }
 
-        // A drag of 300 pixels over six frames from the screen centre: longer than any swipe threshold.
+        // A drag of 300 pixels over six frames from the screen centre, past the swipe threshold (a tenth of the width).
         static void Swipe(string direction)
         {
             Vector3 step;
@@ -85,7 +108,7 @@ namespace Example
             Host.Step();
         }
 
-        static void Click(GameObject go, TextWriter output)
+        static void Click(GameObject go)
         {
             Button button = go.GetComponent<Button>();
             Toggle toggle = go.GetComponent<Toggle>();
@@ -152,7 +175,7 @@ namespace Example
             output.WriteLine("panels: " + string.Join(", ", Object.FindObjectsOfType<Panel>().Select(p => p.gameObject.name)));
         }
 
-        // Public values of each component, leaving out what every component inherits from the engine's base classes.
+        // Public fields and settable properties of each component, leaving out what every component inherits from the engine's base classes.
         static void Inspect(GameObject go, TextWriter output)
         {
             output.WriteLine(go.name + " at " + go.transform.position);
@@ -165,7 +188,7 @@ namespace Example
                 {
                     FieldInfo field = member as FieldInfo;
                     PropertyInfo property = member as PropertyInfo;
-                    if (bases.Contains(member.DeclaringType) || field == null && (property == null || !property.CanRead || property.GetIndexParameters().Length > 0))
+                    if (bases.Contains(member.DeclaringType) || field == null && (property == null || property.GetGetMethod() == null || property.GetSetMethod() == null || property.GetIndexParameters().Length > 0))
                     {
                         continue;
                     }

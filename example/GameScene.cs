@@ -45,6 +45,8 @@ namespace Example
             GameObject slowmotion = Make.Object("Slowmotion", null, typeof(Slowmotion));
             slowmotion.GetComponent<Slowmotion>().tint = new Color(0.3f, 0.5f, 1f, 0.35f);
             slowmotion.GetComponent<Slowmotion>().screenImage = Make.Object("Tint", slowmotion.transform, typeof(Image)).GetComponent<Image>();
+            GameObject magnet = Effect("Magnet", 0f, typeof(CFX_AutoRotate));
+            magnet.GetComponent<CFX_AutoRotate>().rotation = new Vector3(0f, 90f, 0f);
             GameObject pike = Effect("StuntmanPike", 3f, typeof(AnimationControlledParticle));
             AnimationControlledParticle pikeParticle = pike.GetComponent<AnimationControlledParticle>();
             pikeParticle.particle = Make.Object("Pike", pike.transform, typeof(ParticleSystem));
@@ -54,10 +56,9 @@ namespace Example
             {
                 Effect("AssGrindSmoke", -0.9f, typeof(CFX_AutoDestructShuriken)), Effect("LandingSmoke", -0.5f, typeof(CFX_AutoDestructShuriken)),
                 Effect("HitSmoke", 1f, typeof(CFX_Demo_RandomDir)), Effect("HitAbsorb", 1f), Effect("ShieldAbsorb", 0.5f),
-                Effect("ReviveShield", 0f, typeof(CFX_ShurikenThreadFix), typeof(CFX2_AutoRotate)), Effect("Magnet", 0f, typeof(CFX_AutoRotate)),
+                Effect("ReviveShield", 0f, typeof(CFX_ShurikenThreadFix), typeof(CFX2_AutoRotate)), magnet,
                 Make.Prefab(slowmotion), pike
             };
-            effects[6].GetComponent<CFX_AutoRotate>().rotation = new Vector3(0f, 90f, 0f);
 
             for (int i = 0; i < 2; i++)
             {
@@ -69,15 +70,10 @@ namespace Example
 
         public static void Build()
         {
-            GameObject runner = Make.Object("Runner", null, typeof(CapsuleCollider), typeof(Rigidbody), typeof(LineChanging), typeof(CharacterController),
-                typeof(Animator), typeof(CharacterHitPoints), typeof(CharacterAnimations), typeof(CharacterEffects), typeof(CharacterReviver),
-                typeof(CharacterStats), typeof(StatisticsTracker));
-
-            // Read in their Start by others, so they start first.
+            // Their Start sets the instance that others read in theirs, so they start first.
             GameObject cam = Make.Object("MainCamera", null, typeof(Camera), typeof(ThirdPersonCamera)).At(0f, 5f, -7f);
             cam.tag = "MainCamera";
             ThirdPersonCamera follow = cam.GetComponent<ThirdPersonCamera>();
-            follow.follow = runner.transform;
             follow.distanceAway = 7f;
             follow.distanceUp = 5f;
             follow.smooth = 3f;
@@ -101,7 +97,11 @@ namespace Example
                 Make.Object(parts[0], sounds.transform, typeof(SoundsCollection)).GetComponent<SoundsCollection>().sounds = Sounds(parts[1]);
             }
 
-            runner.At(0f, 1f, 0f).tag = "Player";
+            GameObject runner = Make.Object("Runner", null, typeof(CapsuleCollider), typeof(Rigidbody), typeof(LineChanging), typeof(CharacterController),
+                typeof(Animator), typeof(CharacterHitPoints), typeof(CharacterAnimations), typeof(CharacterEffects), typeof(CharacterReviver),
+                typeof(CharacterStats), typeof(StatisticsTracker)).At(0f, 1f, 0f);
+            runner.tag = "Player";
+            follow.follow = runner.transform;
             runner.GetComponent<CapsuleCollider>().radius = 0.4f;
             runner.GetComponent<Animator>().runtimeAnimatorController = RunnerAnimations();
             Make.Object("Feet", runner.transform).At(0f, -1f, 0f);
@@ -140,26 +140,22 @@ namespace Example
             Transform start = Piece("StartingSetup", 23f, 63f, 90f);
             start.gameObject.AddComponent<StartingSetupCleanup>();
             Crossing(start, 63f, 1);
-            Tutorial(start, TutorialTrigger.RequiredInput.Left, 10f).Add(TrackColliderType.Tall, 0f, 6f, 1.6f);
-            Tutorial(start, TutorialTrigger.RequiredInput.Right, 24f).Add(TrackColliderType.Tall, -2f, 6f, 1.6f);
-            Tutorial(start, TutorialTrigger.RequiredInput.Jump, 38f).Add(TrackColliderType.Low, 0f, 2f, 6f);
-            Tutorial(start, TutorialTrigger.RequiredInput.Slide, 46f).Add(TrackColliderType.High, 0f, 2.5f, 6f);
+            Obstacle(Tutorial(start, TutorialTrigger.RequiredInput.Left, 10f), "Pillar", TrackColliderType.Tall, 0f, 6f, 1.6f);
+            Obstacle(Tutorial(start, TutorialTrigger.RequiredInput.Right, 24f), "Pillar", TrackColliderType.Tall, -2f, 6f, 1.6f);
+            Obstacle(Tutorial(start, TutorialTrigger.RequiredInput.Jump, 38f), "Log", TrackColliderType.Low, 0f, 3.6f, 6f);
+            Obstacle(Tutorial(start, TutorialTrigger.RequiredInput.Slide, 47f), "MagicBarrier", TrackColliderType.High, 0f, 3.5f, 6f);
             Tutorial(start, TutorialTrigger.RequiredInput.Room, 61f);
             Tutorial(start, TutorialTrigger.RequiredInput.Tonic, 63f, 10f).GetComponent<TutorialTrigger>().isLast = true;
             return start.gameObject;
         }
 
+        // Across the lanes; past the turn (x > 0) it stands across the lanes along x.
         static Transform Tutorial(Transform parent, TutorialTrigger.RequiredInput input, float z, float x = 0f)
         {
             GameObject go = Make.Object("Tutorial" + input, parent, typeof(BoxCollider), typeof(TutorialTrigger)).At(x, 0f, z, x == 0f ? 0f : 90f);
             go.GetComponent<TutorialTrigger>().requiredInput = input;
             Trigger(go, 6f, 1f);
             return go.transform;
-        }
-
-        static void Add(this Transform parent, TrackColliderType type, float x, float z, float width)
-        {
-            Obstacle(parent, type.ToString() + "Obstacle", type, x, z, width);
         }
 
         // A piece of track: its end (NextSlotDummy, where the next piece goes) and its collectible slots (x, z pairs).
@@ -267,7 +263,7 @@ namespace Example
             start.events.Add(Make.Event(0.5f, "OnReviveEnded"));
             AnimatorClip jump = Clip("Base.Jump", 0.9f, "Jump", "Base.Run", 1f, Make.Curve("Height", 0f, 0f, 0.45f, 1f, 0.9f, 0f), Make.Curve("CameraHeight", 0f, 0f, 0.45f, 0.5f, 0.9f, 0f));
             jump.events.Add(Make.Event(0f, "OnJump"));
-            AnimatorClip slide = Clip("Base.Slide", 0.9f, "Slide", "Base.Run", 1f, Make.Curve("Height", 0f, 0f, 0.1f, -0.25f, 0.8f, -0.25f, 0.9f, 0f), Make.Curve("ColliderHeight", 0f, 0f, 0.1f, 0.25f, 0.8f, 0.25f, 0.9f, 0f));
+            AnimatorClip slide = Clip("Base.Slide", 0.9f, "Slide", "Base.Run", 1f, Make.Curve("Height", 0f, -0.25f, 0.8f, -0.25f, 0.9f, 0f), Make.Curve("ColliderHeight", 0f, 0.25f, 0.8f, 0.25f, 0.9f, 0f));
             slide.events.Add(Make.Event(0f, "OnSlide"));
             return Make.Animations("Base.Idle", Clip("Base.Death", 1f, "Die", null, 0f), start, Clip("Base.Idle", 1f, "Idle", null, 0f),
                 Clip("Base.Hit", 0.4f, "Hit", "Base.Run", 1f, Make.Curve("BackSpeed", 0f, 0f, 0.2f, 2f, 0.4f, 0f)), jump, slide, Clip("Base.Run", 1f, null, "Base.Run", 1f));

@@ -27,7 +27,9 @@ public class AlchemyPanel : MonoBehaviour
             var go = (GameObject)Instantiate(alchemyItemPrefab);
             go.transform.SetParent(alchemyList);
             go.transform.localScale = Vector3.one;
-            go.GetComponent<AlchemyItem>().Init(potion);
+            var item = go.GetComponent<AlchemyItem>();
+            item.Init(potion);
+            item.mixButton.name = "Mix." + potion.potionBaseClass;
         }
         ingredientsBreakdown.Refreash();
     }

@@ -126,7 +126,7 @@ public class CharacterStats : MonoBehaviour
     {
         LoadDefaultStats();
         LoadDefaultPoints();
-        statPointsToSpend += level;
+        statPointsToSpend += level - 1;
         SaveStats();
     }
     public void SaveStats()
@@ -231,7 +231,7 @@ public class CharacterStats : MonoBehaviour
 
     private void CheckForLevelUp()
     {
-        if (exp >= expToNextLevel)
+        while (exp >= expToNextLevel)
             IncreaseLevel();
     }
     private void IncreaseLevel()

@@ -22,6 +22,7 @@ public class InventoryListItem : MonoBehaviour
     {
         panel = parentPanel;
         potion = p;
+        name = p.potionBaseClass + "." + p.strength; //Found by name
         icon.sprite = p.icon;
         liquidIcon.sprite = p.liquidIcon;
         liquidIcon.color = p.tint;

@@ -75,21 +75,20 @@ public class InventoryPanel : MonoBehaviour
         }
 
         InventoryListItem toSelect = null;
-        var kinds = new Dictionary<string, InventoryListItem>();
+        var kinds = new List<string>();
         foreach (var p in CharacterInventory.instance.bag)
         {
-            string kind = p.potionBaseClass + "." + p.strength;
-            if (kinds.ContainsKey(kind))
+            if (kinds.Contains(Kind(p)))
                 continue;
+            kinds.Add(Kind(p));
 
             var go = (GameObject)Instantiate(listItemPrefab);
             go.transform.SetParent(itemsList);
             go.transform.localScale = Vector3.one;
             var item = go.GetComponent<InventoryListItem>();
-            item.Init(this, p, CharacterInventory.instance.bag.FindAll(x => x.potionBaseClass + "." + x.strength == kind).Count);
-            kinds[kind] = item;
+            item.Init(this, p, CharacterInventory.instance.bag.FindAll(x => Kind(x) == Kind(p)).Count);
 
-            if (toSelect == null || (selectedPotion != null && kind == selectedPotion.potionBaseClass + "." + selectedPotion.strength))
+            if (toSelect == null || (selectedPotion != null && Kind(p) == Kind(selectedPotion)))
                 toSelect = item;
         }
 
@@ -115,6 +114,11 @@ public class InventoryPanel : MonoBehaviour
             slot = slots[0];
         if (slot != null)
             slot.EquipSelectedPotion();
+    }
+
+    static string Kind(Potion p)
+    {
+        return p.potionBaseClass + "." + p.strength;
     }
 
     IEnumerator ShowBag()

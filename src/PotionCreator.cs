@@ -89,7 +89,6 @@ public class PotionCreator
         Type type = Type.GetType(potion.potionBaseClass);
         Potion newPotion = (Potion)Activator.CreateInstance(type);
         newPotion.CopyFrom(potion);
-        newPotion.strength = 1;
         CharacterInventory.instance.addItem(newPotion, 1);
     }
 

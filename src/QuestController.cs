@@ -102,6 +102,7 @@ public class QuestController : MonoBehaviour
         currentRunQuests = new List<Quest>();
 
         FillCurrentQuestList();
+        SaveQuestLevels();
     }
 
     private void FillCurrentQuestList()

@@ -19,7 +19,6 @@ namespace UnityEngine
         public static NetworkReachability internetReachability => NetworkReachability.NotReachable;
         public static int targetFrameRate { get; set; } = -1;
         public static int loadedLevel { get; internal set; }
-        public static string loadedLevelName { get; internal set; }
 
         public static void LoadLevel(int index) => Host.Load(index, false, false);
         public static void LoadLevel(string name) => Host.Load(name, false, false);
@@ -58,9 +57,9 @@ namespace UnityEngine
 
     public static class QualitySettings
     {
-        static int level = 3;
+        // The standalone player keeps the chosen level in its preferences.
         public static string[] names => new[] { "Fastest", "Fast", "Simple", "Good", "Beautiful", "Fantastic" };
-        public static int GetQualityLevel() => level;
-        public static void SetQualityLevel(int index, bool applyExpensiveChanges = true) => level = Mathf.Clamp(index, 0, names.Length - 1);
+        public static int GetQualityLevel() => PlayerPrefs.GetInt("UnityGraphicsQuality", 3);
+        public static void SetQualityLevel(int index, bool applyExpensiveChanges = true) => PlayerPrefs.SetInt("UnityGraphicsQuality", Mathf.Clamp(index, 0, names.Length - 1));
     }
 }

@@ -1,4 +1,4 @@
-// Not Unity API: the host side of the stand-in engine (frame loop, scene registry, messages).
+// Stand-in for the Unity engine player loop and scene manager, as the host side the start drives (not Unity API).
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -36,7 +36,7 @@ namespace UnityEngine
             Time.timeScale = 1;
             Time.deltaTime = FrameTime;
             Application.loadedLevel = 0;
-            Application.loadedLevelName = null;
+            Screen.orientation = ScreenOrientation.LandscapeLeft;
             Input.Reset();
             PlayerPrefs.Load();
             Random.Seed();
@@ -112,7 +112,7 @@ namespace UnityEngine
         static void Broadcast(string message)
         {
             foreach (Component c in components.ToArray())
-                if (c.started && Live(c)) Send(c, message);
+                if (c.started && Method(c.GetType(), message) != null && Live(c)) Send(c, message);
         }
 
         // A message is the most derived declaration of that name, private ones too.
@@ -181,12 +181,8 @@ namespace UnityEngine
         internal static void Destroy(Object o)
         {
             if (o is null || o.destroyed || o.dying) return;
-            if (!inFrame) Kill(o);
-            else
-            {
-                o.dying = true;
-                doomed.Add(o);
-            }
+            o.dying = true;
+            doomed.Add(o);
         }
 
         static void Kill(Object o)
@@ -238,7 +234,6 @@ namespace UnityEngine
                 objects.RemoveAll(g => g.destroyed);
                 components.RemoveAll(c => c.destroyed);
                 Application.loadedLevel = index;
-                Application.loadedLevelName = scenes[index].name;
             }
             scenes[index].build();
         }

@@ -131,7 +131,7 @@ namespace UnityEngine
         {
             Vector3 p = position, s = lossyScale;
             float w = sizeDelta.x * s.x, h = sizeDelta.y * s.y;
-            return new Rect(p.x - w / 2, p.y - h / 2, w, h);
+            return new Rect(p.x - pivot.x * w, p.y - pivot.y * h, w, h);
         }
     }
 }
