@@ -1,6 +1,7 @@
 // Scene 2, the menu, added to Game by MenuUILoader: the UI canvas (panel manager, interface manager and the
 // tutorial controller on its root) with the main menu, the HUD, pause, retry and tutorial-text panels, the
 // alchemy, inventory, character, quests and settings pages, the notification, quest popup, modal and fade.
+using System;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.EventSystems;
@@ -84,19 +85,12 @@ namespace Example
             LocalizedImage logo = Make.Ui("GameLogo", t, 0f, 260f, 480f, 140f, typeof(Image), typeof(LocalizedImage)).GetComponent<LocalizedImage>();
             logo.engImage = Make.Texture("logo_en");
             logo.polImage = Make.Texture("logo_pl");
-            StartRunButton start = Press("StartRunButton", t, 0f, 110f, "menu.start", null).gameObject.AddComponent<StartRunButton>();
-            start.GetComponent<Button>().onClick.AddListener(start.StartRun);
-            ResetProgressButton reset = Press("ResetProgressButton", t, -400f, -200f, "modal.reset.headline", null).gameObject.AddComponent<ResetProgressButton>();
-            reset.GetComponent<Button>().onClick.AddListener(reset.ResetProgress);
-            TutorialResetter tutorial = Press("TutorialResetButton", t, -200f, -200f, "menu.tutorial", null).gameObject.AddComponent<TutorialResetter>();
-            tutorial.GetComponent<Button>().onClick.AddListener(tutorial.ResetTutorial);
-            RateGameButton rate = Press("RateGameButton", t, 0f, -200f, "menu.rate", null).gameObject.AddComponent<RateGameButton>();
-            rate.GetComponent<Button>().onClick.AddListener(rate.OpenRate);
-            StoreButton store = Press("StoreButton", t, 200f, -200f, "menu.store", null).gameObject.AddComponent<StoreButton>();
-            store.GetComponent<Button>().onClick.AddListener(store.OpenStore);
-            OpenUrlButton site = Press("WebsiteButton", t, 400f, -200f, "menu.website", null).gameObject.AddComponent<OpenUrlButton>();
-            site.url = "http://www.example.com/";
-            site.GetComponent<Button>().onClick.AddListener(site.OpenUrl);
+            Press<StartRunButton>("StartRunButton", t, 0f, 110f, "menu.start", b => b.StartRun);
+            Press<ResetProgressButton>("ResetProgressButton", t, -400f, -200f, "modal.reset.headline", b => b.ResetProgress);
+            Press<TutorialResetter>("TutorialResetButton", t, -200f, -200f, "menu.tutorial", b => b.ResetTutorial);
+            Press<RateGameButton>("RateGameButton", t, 0f, -200f, "menu.rate", b => b.OpenRate);
+            Press<StoreButton>("StoreButton", t, 200f, -200f, "menu.store", b => b.OpenStore);
+            Press<OpenUrlButton>("WebsiteButton", t, 400f, -200f, "menu.website", b => b.OpenUrl).url = "http://www.example.com/";
             return menu;
         }
 
@@ -108,16 +102,13 @@ namespace Example
             Make.Ui("Score", t, -480f, 320f, 300f, 60f, typeof(ScoreDisplayer));
             Make.Ui("Coins", t, -480f, 260f, 300f, 60f, typeof(CoinsDisplayer));
             hitPoints = Make.Ui("HitPoints", t, 0f, 320f, 400f, 60f, typeof(Text)).GetComponent<Text>();
-            PauseButton pause = Press("PauseButton", t, 580f, 310f, null, null).gameObject.AddComponent<PauseButton>();
-            pause.GetComponent<Button>().onClick.AddListener(pause.Pause);
+            Press<PauseButton>("PauseButton", t, 580f, 310f, null, b => b.Pause);
 
-            Button tonicButton = Press("TonicButton", t, 540f, -240f, null, null);
-            ((RectTransform)tonicButton.transform).sizeDelta = new Vector2(160f, 160f);
-            TonicButton tonic = tonicButton.gameObject.AddComponent<TonicButton>();
-            tonicButton.onClick.AddListener(tonic.TryDrink);
-            tonic.potionIcon = Picture("TonicPotionIcon", tonicButton.transform, 0f, 0f, 120f, 120f);
-            tonic.liquidIcon = Picture("TonicLiquidIcon", tonicButton.transform, 0f, -20f, 120f, 60f);
-            tonic.blockedIcon = Picture("TonicBlockedIcon", tonicButton.transform, 0f, 0f, 160f, 160f);
+            TonicButton tonic = Press<TonicButton>("TonicButton", t, 540f, -240f, null, b => b.TryDrink);
+            ((RectTransform)tonic.transform).sizeDelta = new Vector2(160f, 160f);
+            tonic.potionIcon = Picture("TonicPotionIcon", tonic.transform, 0f, 0f, 120f, 120f);
+            tonic.liquidIcon = Picture("TonicLiquidIcon", tonic.transform, 0f, -20f, 120f, 60f);
+            tonic.blockedIcon = Picture("TonicBlockedIcon", tonic.transform, 0f, 0f, 160f, 160f);
             tonic.defaultPotionIcon = Make.Sprite("tonic_empty");
             tonic.defaultLiquidIcon = Make.Sprite("tonic_empty_liquid");
 
@@ -229,8 +220,7 @@ namespace Example
             Words("TonicLabel", t, 500f, -60f, "inventory.tonic", 200f, 40f);
             Slot("TonicSlot", t, 500f, -160f, inventory, PotionType.Tonic);
 
-            StartRunButton start = Press("InventoryRunButton", t, 500f, -290f, "menu.start", null).gameObject.AddComponent<StartRunButton>();
-            start.GetComponent<Button>().onClick.AddListener(start.StartRun);
+            Press<StartRunButton>("InventoryRunButton", t, 500f, -290f, "menu.start", b => b.StartRun);
             Back("InventoryBackButton", t);
             Overlay("InventoryTutorial", t, "tutorial.overlay.inventory");
 
@@ -321,14 +311,11 @@ namespace Example
             settings.languageSelect = Select("Language", t, -50f, "settings.language", true);
             foreach (string language in new[] { "en", "pl" })
             {
-                Button button = Press("Language." + language, t, language == "en" ? -100f : 100f, -140f, null, null);
-                Words("Language." + language + "Label", button.transform, 0f, 0f, "language." + language, 160f, 80f, LocalizedText.Case.Normal);
-                LanguageChoose choose = button.gameObject.AddComponent<LanguageChoose>();
+                LanguageChoose choose = Press<LanguageChoose>("Language." + language, t, language == "en" ? -100f : 100f, -140f, null, b => b.OnClick);
                 choose.Language = language;
-                button.onClick.AddListener(choose.OnClick);
+                Words("Language." + language + "Label", choose.transform, 0f, 0f, "language." + language, 160f, 80f, LocalizedText.Case.Normal);
             }
-            PlayerPrefsResetter resetter = Press("PlayerPrefsResetter", t, 0f, -240f, "settings.deleteData", null).gameObject.AddComponent<PlayerPrefsResetter>();
-            resetter.GetComponent<Button>().onClick.AddListener(resetter.Reset);
+            Press<PlayerPrefsResetter>("PlayerPrefsResetter", t, 0f, -240f, "settings.deleteData", b => b.Reset);
             Back("SettingsBackButton", t);
             return page;
         }
@@ -423,6 +410,15 @@ namespace Example
                 Words(name + "Label", button.transform, 0f, 0f, key, 160f, 80f);
             }
             return button;
+        }
+
+        // A button handled by its own component T (a StartRunButton, PauseButton ...), as the inspector wires them.
+        static T Press<T>(string name, Transform parent, float x, float y, string key, Func<T, UnityAction> onClick) where T : Component
+        {
+            Button button = Press(name, parent, x, y, key, null);
+            T handler = button.gameObject.AddComponent<T>();
+            button.onClick.AddListener(onClick(handler));
+            return handler;
         }
 
         static LocalizedText Words(string name, Transform parent, float x, float y, string key, float width = 600f, float height = 60f, LocalizedText.Case textCase = LocalizedText.Case.UPPER)

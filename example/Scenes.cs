@@ -11,7 +11,6 @@ namespace Example
         {
             // A fresh localization service, as a new start has (the Localization scene loads mock texts into it).
             Localizer.Instance = null;
-            GameScene.RegisterAssets();
             Register(0, "Loader", LoaderScene.Build);
             Register(1, "Game", GameScene.Build);
             Register(2, "Menu", MenuScene.Build);

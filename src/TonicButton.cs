@@ -22,6 +22,7 @@ public class TonicButton : MonoBehaviour
     {
         if (!isEmpty)
         {
+            Potion.TickTonicCooldown(Time.deltaTime);
             float coolDownProgress = Potion.normalizedTonicCooldown;
             fill.fillAmount = 1f - coolDownProgress;
 

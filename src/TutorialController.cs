@@ -72,6 +72,8 @@ public class TutorialController : MonoBehaviour
         {
             running = false;
             CharacterController.instance.tutorialLock = false;
+            CharacterAnimations.instance.animator.speed = 1f;
+            DifficultyScaler.instance.work = true;
             InterfaceManager.instance.CloseCurrentPanel();
         }
         SetTriggersActive(false);

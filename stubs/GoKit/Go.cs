@@ -29,7 +29,11 @@ public static class Go
     static void update()
     {
         foreach (var t in tweens.ToArray())
-            if (tweens.Contains(t)) t.update(Time.deltaTime);
+            if (tweens.Contains(t))
+            {
+                try { t.update(Time.deltaTime); }
+                catch (System.Exception e) { tweens.Remove(t); Debug.LogException(e); }
+            }
     }
 }
 

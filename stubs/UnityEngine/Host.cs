@@ -75,7 +75,7 @@ namespace UnityEngine
                 if (l.op != null) l.op.isDone = true;
             }
             foreach (Component c in components.ToArray())
-                if (!c.started && c.awoken && Live(c))
+                if (!c.started && c.awoken && Live(c) && !c.gameObject.dying) // destroyed before its first frame: never starts
                 {
                     c.started = true;
                     if (Send(c, "Start") is IEnumerator e) ((MonoBehaviour)c).StartCoroutine(e);
