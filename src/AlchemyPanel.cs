@@ -29,7 +29,7 @@ public class AlchemyPanel : MonoBehaviour
             go.transform.localScale = Vector3.one;
             var item = go.GetComponent<AlchemyItem>();
             item.Init(potion);
-            item.mixButton.name = "Mix." + potion.potionBaseClass;
+            item.mixButton.name = "Mix." + potion.potionBaseClass + "." + potion.strength;
         }
         ingredientsBreakdown.Refreash();
     }

@@ -62,8 +62,15 @@ public class TutorialController : MonoBehaviour
                 trigger.Reset();
             }
             CharacterController.instance.tutorialLock = true;
-            GetComponent<TutorialRunStart>().StartRun();
+            StartCoroutine(StartRunWhenShown());
         }
+    }
+
+    // OnShow comes before the panel is active: the run starts once the HUD is awake.
+    System.Collections.IEnumerator StartRunWhenShown()
+    {
+        yield return null;
+        GetComponent<TutorialRunStart>().StartRun();
     }
 
     void OnGameEnded()
