@@ -21,7 +21,7 @@ namespace Example
             {
                 return;
             }
-            string arg = words.Length > 1 ? words[1] : null;
+            string arg = words.Length > 1 ? words[1] : null, name = arg == null ? null : string.Join(" ", words, 1, words.Length - 1);
             try
             {
                 switch (words[0])
@@ -30,10 +30,10 @@ namespace Example
                     case "key": Host.PressKey(Key(arg)); Host.Step(); break;
                     case "swipe": Swipe(arg); break;
                     case "doubletap": for (int i = 0; i < 4; i++) { Host.SetPointer(Centre(), i % 2 == 0); Host.Step(); } break;
-                    case "click": Click(Find(arg)); break;
+                    case "click": Click(Find(name)); break;
                     case "drag": Drag(Find(arg), Find(words.Length > 2 ? words[2] : null)); break;
                     case "screen": Screen(output); break;
-                    case "inspect": Inspect(Find(arg), output); break;
+                    case "inspect": Inspect(Find(name), output); break;
                     case "quit": Application.Quit(); break;
                     default: throw new ArgumentException("unknown command " + words[0]);
                 }
@@ -163,11 +163,19 @@ namespace Example
             Host.Step();
         }
 
+        // What a player sees: texts faded out with a CanvasGroup (alpha 0 on the text or above it) are left out,
+        // and so are texts in a scroll whose centre is outside its viewport (its mask clips them).
         static void Screen(TextWriter output)
         {
             foreach (Text text in Object.FindObjectsOfType<Text>())
             {
-                if (text.enabled)
+                Transform t = text.transform;
+                while (t != null && (t.GetComponent<CanvasGroup>() == null || t.GetComponent<CanvasGroup>().alpha > 0f))
+                {
+                    t = t.parent;
+                }
+                ScrollRect scroll = text.GetComponentInParent<ScrollRect>();
+                if (text.enabled && t == null && (scroll == null || ((RectTransform)scroll.transform).GetWorldRect().Contains(((RectTransform)text.transform).GetWorldRect().center)))
                 {
                     output.WriteLine(text.gameObject.name + ": " + (text.text ?? "").Replace("\n", "\\n"));
                 }

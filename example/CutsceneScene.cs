@@ -1,6 +1,7 @@
-// Scene 3, the cutscene: a shot filmed in the game's world (GameScene) without its menu and tutorial.
+// Scene 1, the cutscene: a shot filmed in the game's world (GameScene) without its menu and tutorial.
 // A director's clip switches the cutscene cameras by id, sets the time scale and makes the runner
-// start, jump, slide and turn; the track after the start is laid by hand.
+// start, jump, slide and turn; the track after the start is laid by hand. When the shot is over, the next
+// scene (Game) follows.
 using UnityEngine;
 using UnityEngine.UI;
 using Make = Example.Build;
@@ -13,6 +14,9 @@ namespace Example
         {
             // Starts before the game's MenuUILoader, which would add the menu.
             Make.Object("MenuLoaderKiller", null, typeof(MenuLoaderKiller));
+            Make.Object("SceneLoadManager", null, typeof(SceneLoadManager), typeof(KeepAlive));
+            // In scaled time: the slow motion makes the 16 s shot 14.6 s long.
+            Make.Object("SceneLoadAtStart", null, typeof(SceneLoadAtStart)).GetComponent<SceneLoadAtStart>().delay = 15f;
             GameScene.Build();
             Make.Root("Track").GetComponent<PrefabPlacer>().enabled = false;
             foreach (TutorialTrigger trigger in Make.Root("StartingSetup").GetComponentsInChildren<TutorialTrigger>(true))

@@ -83,7 +83,8 @@ namespace Example
             Make.Object("Collect", particles.transform, typeof(ParticlesCollection)).GetComponent<ParticlesCollection>().effects =
                 new List<LabeledParticle> { new LabeledParticle { label = "Coin", particle = collectCoin }, new LabeledParticle { label = "Ingredient", particle = collectIngredient } };
             GameObject planes = Make.Object("CalibrationPlanes", null, typeof(CalibrationPlanes)).At(0f, 1f, 0f);
-            planes.GetComponent<CalibrationPlanes>().calibrationPlanesList = new[] { -2f, 0f, 2f }.Select((x, i) => Make.Object("Lane" + i, planes.transform).At(x, 0f, 0f)).ToArray();
+            // The lane marks stand ahead: LineChanging takes the offset across the heading, which it misses for a mark level with the runner.
+            planes.GetComponent<CalibrationPlanes>().calibrationPlanesList = new[] { -2f, 0f, 2f }.Select((x, i) => Make.Object("Lane" + i, planes.transform).At(x, 0f, 10f)).ToArray();
 
             Make.Object("CookBook", null, typeof(CookBook)).GetComponent<CookBook>().recipes = Recipes();
             GameObject sounds = Make.Object("SoundManager", null, typeof(SoundManager));

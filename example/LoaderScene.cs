@@ -1,4 +1,5 @@
-// Scene 0, the loader: tips paged by a scroll snap while the next scene (Game) loads after a delay.
+// Scene 0, the loader: tips paged by a scroll snap while Game is added after a delay, then the "Loading"
+// objects go (the rest stays under the game, and GameManager.RestartScene comes back here).
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
@@ -13,23 +14,25 @@ namespace Example
         {
             // Scripts for the whole game, kept once across loads.
             Make.Object("ScriptHolder", null, typeof(ScriptHolderPreserv), typeof(LowMemoryManager), typeof(TakeScreenshot));
-            Make.Object("SceneLoadManager", null, typeof(SceneLoadManager), typeof(KeepAlive));
-            SceneLoadAtStart loadAtStart = Make.Object("SceneLoadAtStart", null, typeof(SceneLoadAtStart)).GetComponent<SceneLoadAtStart>();
-            loadAtStart.delay = 5f;
-            loadAtStart.isAsync = true;
-            Make.Object("EventSystem", null, typeof(EventSystem));
+            Make.Object("EventSystem", null, typeof(EventSystem)).tag = "Loading";
 
             Transform canvas = Make.Canvas("LoaderCanvas");
             canvas.gameObject.tag = "Loading";
+            LoadScreen load = canvas.gameObject.AddComponent<LoadScreen>();
+            load.levelName = "Game";
+            load.loadDelayInSeconds = 5f;
             GameObject tip = Make.Prefab(Make.Ui("LoaderTip", null, 0f, 0f, 1280f, 400f));
+            ((RectTransform)tip.transform).pivot = new Vector2(0f, 0.5f);
             LocalizedText tipText = tip.AddComponent<LocalizedText>();
             tipText.Key = "";
             tipText.textCase = LocalizedText.Case.Normal;
 
             // LoaderTexts is added first, so its Start places the tips before the scroll snap counts its pages.
+            // The tips stand a page apart from the content's left edge. Unity measures the snap's offsetMax from the
+            // right edge of a content stretched over the viewport; starting a page to the left gives the same width.
             GameObject scroll = Make.Ui("TipsScroll", canvas, 0f, 40f, 1280f, 400f, typeof(LoaderTexts), typeof(Image), typeof(HorizontalScrollSnap));
-            RectTransform content = (RectTransform)Make.Ui("TipsContent", scroll.transform, 0f, 0f, 1280f, 400f).transform;
-            content.pivot = new Vector2(0.5f, 1f);
+            RectTransform content = (RectTransform)Make.Ui("TipsContent", scroll.transform, -1280f, 0f, 1280f, 400f).transform;
+            content.pivot = new Vector2(0f, 1f);
             scroll.GetComponent<ScrollRect>().content = content;
             scroll.GetComponent<ScrollRect>().horizontal = true;
 

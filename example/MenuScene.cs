@@ -1,4 +1,4 @@
-// Scene 2, the menu, added to Game by MenuUILoader: the UI canvas (panel manager, interface manager and the
+// Scene 3, the menu, added to Game by MenuUILoader: the UI canvas (panel manager, interface manager and the
 // tutorial controller on its root) with the main menu, the HUD, pause, retry and tutorial-text panels, the
 // alchemy, inventory, character, quests and settings pages, the notification, quest popup, modal and fade.
 using System;
@@ -153,10 +153,11 @@ namespace Example
             Transform t = page.transform;
             AlchemyPanel alchemy = page.gameObject.AddComponent<AlchemyPanel>();
             GameObject ingredient = Ingredient();
-            alchemy.alchemyList = (RectTransform)Make.Ui("AlchemyList", t, 0f, -20f, 1000f, 480f).transform;
+            alchemy.alchemyList = (RectTransform)Make.Ui("AlchemyList", t, 0f, -20f, 1000f, 480f, typeof(VerticalLayoutGroup)).transform;
             alchemy.alchemyItemPrefab = AlchemyItem(ingredient);
-            alchemy.ingredientsBreakdown = Make.Ui("IngredientsBreakdown", t, 0f, 290f, 1000f, 80f, typeof(IngredientsBreakdown)).GetComponent<IngredientsBreakdown>();
+            alchemy.ingredientsBreakdown = Make.Ui("IngredientsBreakdown", t, 0f, 290f, 1000f, 80f, typeof(HorizontalLayoutGroup), typeof(IngredientsBreakdown)).GetComponent<IngredientsBreakdown>();
             alchemy.ingredientsBreakdown.ingredientPrefab = ingredient;
+            alchemy.ingredientsBreakdown.GetComponent<HorizontalLayoutGroup>().spacing = 110f; // room for the coins' amount
             Transform money = Picture("Money", alchemy.ingredientsBreakdown.transform, -420f, 0f, 60f, 60f).transform;
             Make.Ui("MoneyAmount", money, 70f, 0f, 100f, 60f, typeof(Text));
             Back("AlchemyBackButton", t);
@@ -183,7 +184,7 @@ namespace Example
             item.potionName = Words("PotionName", t, -150f, 30f, "menu.alchemy.potionName.Item_LesserShieldingTonic", 500f, 40f);
             item.potionDesc = Words("PotionDesc", t, -150f, -10f, "menu.alchemy.potionDescription.Item_LesserShieldingTonic", 500f, 40f, LocalizedText.Case.Normal);
             item.regularItem = Make.Ui("RegularItem", t, 0f, 0f, 1000f, 120f);
-            item.ingredientsList = (RectTransform)Make.Ui("IngredientsList", item.regularItem.transform, -150f, -45f, 500f, 30f).transform;
+            item.ingredientsList = (RectTransform)Make.Ui("IngredientsList", item.regularItem.transform, -150f, -45f, 500f, 30f, typeof(HorizontalLayoutGroup)).transform;
             item.ingredientPrefab = ingredient;
             item.mixButton = Press("MixButton", item.regularItem.transform, 380f, 10f, "menu.alchemy.mix", null);
             item.buyoutPriceTag = Picture("BuyoutPriceTag", item.regularItem.transform, 380f, -45f, 160f, 30f).gameObject;
@@ -200,7 +201,7 @@ namespace Example
             AnimatorPanel page = Page<AnimatorPanel>("InventoryPanel", canvas, true);
             Transform t = page.transform;
             InventoryPanel inventory = page.gameObject.AddComponent<InventoryPanel>();
-            inventory.itemsList = (RectTransform)Make.Ui("InventoryList", t, -420f, 0f, 320f, 560f).transform;
+            inventory.itemsList = (RectTransform)Make.Ui("InventoryList", t, -420f, 0f, 320f, 560f, typeof(VerticalLayoutGroup)).transform;
             InventoryListItem listItem = Make.Ui("InventoryListItem", null, 220f, 500f, 280f, 80f, typeof(Image), typeof(InventoryListItem)).GetComponent<InventoryListItem>();
             listItem.icon = Picture("Icon", listItem.transform, -100f, 0f, 60f, 70f);
             listItem.liquidIcon = Picture("Liquid", listItem.transform, -100f, -15f, 60f, 35f);
@@ -343,11 +344,15 @@ namespace Example
             return select;
         }
 
-        // The dialog: headline, text, confirm and cancel, opened by the Animator's "Open" bool.
+        // The dialog: headline, text, confirm and cancel, faded in and out (its CanvasGroup's alpha) by the Animator's "Open" bool.
         static ModalManager Modal(Transform canvas)
         {
-            GameObject go = Make.Ui("Modal", canvas, 0f, 0f, 800f, 400f, typeof(Image), typeof(Animator), typeof(ModalManager));
-            Animate(go, Make.Animations("Base.Closed", BoolClip("Base.Open", "Open", true, 0.25f, null), BoolClip("Base.Closing", "Open", false, 0.25f, "Base.Closed")));
+            GameObject go = Make.Ui("Modal", canvas, 0f, 0f, 800f, 400f, typeof(Image), typeof(CanvasGroup), typeof(Animator), typeof(ModalManager));
+            go.GetComponent<CanvasGroup>().alpha = 0f;
+            AnimatorClip open = BoolClip("Base.Open", "Open", true, 0.25f, null), closing = BoolClip("Base.Closing", "Open", false, 0.25f, "Base.Closed");
+            open.curves.Add(Make.Curve("CanvasGroup.alpha", 0f, 0f, 0.25f, 1f));
+            closing.curves.Add(Make.Curve("CanvasGroup.alpha", 0f, 1f, 0.25f, 0f));
+            Animate(go, Make.Animations("Base.Closed", open, closing));
             ModalManager modal = go.GetComponent<ModalManager>();
             modal.headline = Words("ModalHeadline", go.transform, 0f, 140f, "modal.reset.headline", 700f);
             modal.text = Words("ModalText", go.transform, 0f, 40f, "modal.reset.desc", 700f, 120f, LocalizedText.Case.Normal);

@@ -12,9 +12,9 @@ namespace Example
             // A fresh localization service, as a new start has (the Localization scene loads mock texts into it).
             Localizer.Instance = null;
             Register(0, "Loader", LoaderScene.Build);
-            Register(1, "Game", GameScene.Build);
-            Register(2, "Menu", MenuScene.Build);
-            Register(3, "Cutscene", CutsceneScene.Build);
+            Register(1, "Cutscene", CutsceneScene.Build);
+            Register(2, "Game", GameScene.Build);
+            Register(3, "Menu", MenuScene.Build);
             Register(4, "Localization", LocalizationScene.Build);
             foreach (IngredientType type in Enum.GetValues(typeof(IngredientType)))
             {

@@ -62,7 +62,7 @@ public class Countdown : MonoBehaviour
 			// Scales up 25% at once, then tweens back to backupScale over one second.
 			transform.localScale *= 1.25f;
 			transform.scaleTo( 1f, backupScale, false );
-			yield return new WaitForSeconds( 1f );
+			yield return GameManager.instance.DelayedAction( 1f, null );
 
 			currentVal--;
 		}

@@ -45,7 +45,7 @@ public class InterfaceManager : MonoBehaviour
     void Start()
     {
         menuPanel.ShowNoAnim();
-        panelManager.currentPanel = menuPanel;
+        panelManager.currentPanel = panelManager.homePanel = menuPanel;
     }
 
     public void ShowGamePanel()

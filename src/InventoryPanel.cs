@@ -2,7 +2,8 @@
  * Lists the bag's potions (one InventoryListItem per kind, with its count), keeps one selected and
  * shows it in the InventoryItemSelector, starts dragging the pressed item with the
  * InventoryDragItem, and equips a potion into a free InventoryBeltSlot of its type. On its first
- * show it puts the saved belt and tonic back into their slots.
+ * show, and after the inventory was reset, it empties the slots and puts the saved belt and tonic
+ * back into them.
  */
 using System;
 using System.Collections;
@@ -19,7 +20,7 @@ public class InventoryPanel : MonoBehaviour
     public InventoryDragItem dragItem;
 
     private Potion selectedPotion;
-    private bool equipmentRestored;
+    private PersonalEquipment restoredEquipment;
 
     void OnEnable()
     {
@@ -125,15 +126,17 @@ public class InventoryPanel : MonoBehaviour
     {
         yield return null; //The belt slots start first
 
-        if (!equipmentRestored)
+        var equipment = CharacterInventory.instance.personalEquipment;
+        if (equipment != restoredEquipment)
         {
-            equipmentRestored = true;
-            var equipment = CharacterInventory.instance.personalEquipment;
+            restoredEquipment = equipment;
             var saved = new List<Potion>(equipment.potionBelt);
             if (equipment.tonic != null)
                 saved.Add(equipment.tonic);
             equipment.potionBelt.Clear();
             equipment.tonic = null;
+            foreach (var slot in GetComponentsInChildren<InventoryBeltSlot>())
+                slot.gameObject.SendMessage("ConsumePotionInSlot"); //Empties the slot as a run start does
 
             foreach (var p in saved)
             {

@@ -8,7 +8,7 @@ using UnityEngine;
 
 public class Panel : MonoBehaviour, IPanel
 {
-    // Back (Escape) or Close leaves this panel for the one opened before it.
+    // Back (Escape) or Close leaves this panel for the manager's home panel.
     public bool backButton;
 
     public event Action OnShow;

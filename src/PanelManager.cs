@@ -1,15 +1,16 @@
 /*
- * Opens and closes the panels below it: one current panel, the one before it for going back, and
- * one overlay (the tutorial text) shown over whatever is current. At Awake every panel below gets
- * the manager, is initialized, hooked to its TutorialOverlays and hidden at once.
+ * Opens and closes the panels below it: one current panel, the home panel (the main menu) that back
+ * leads to, as the pages' back buttons do, and one overlay (the tutorial text) shown over whatever
+ * is current. At Awake every panel below gets the manager, is initialized, hooked to its
+ * TutorialOverlays and hidden at once.
  */
 using UnityEngine;
 
 public class PanelManager : MonoBehaviour
 {
     public IPanel currentPanel;
+    public IPanel homePanel;
 
-    IPanel previousPanel;
     IPanel overlayPanel;
 
     void Awake()
@@ -44,7 +45,6 @@ public class PanelManager : MonoBehaviour
         {
             currentPanel.Hide();
         }
-        previousPanel = currentPanel;
         currentPanel = panel;
         panel.Show();
     }
@@ -64,7 +64,7 @@ public class PanelManager : MonoBehaviour
         }
         else if (panel == currentPanel && panel.IsBackButton())
         {
-            ShowPanel(previousPanel);
+            ShowPanel(homePanel);
         }
     }
 

@@ -13,6 +13,7 @@ public class ResetProgressButton : MonoBehaviour
         QuestController.instance.ResetQuests();
         CharacterInventory.instance.ResetInventory();
         TotalStatisticsTracker.instance.InitStats();
+        TotalStatisticsTracker.instance.SaveStats();
 
         InterfaceManager.instance.CloseModal();
     }

@@ -1,6 +1,6 @@
 /*
  * Sound and music switches, graphics quality and language selects, all kept through
- * SettingsManager.
+ * SettingsManager. A language chosen by a LanguageChoose button is kept and shown too.
  */
 using System;
 using BrivoVia.Localization;
@@ -29,11 +29,17 @@ public class SettingsPanel : MonoBehaviour
 
     void OnEnable()
     {
+        Localizer.Instance.OnLanguageChanged += OnLanguageChanged;
         soundToggle.GetComponent<Toggle>().isOn = SettingsManager.instance.SoundVolume > 0f;
         musicToggle.GetComponent<Toggle>().isOn = SettingsManager.instance.MusicVolume > 0f;
         qualitySelect.InitSelect(QualitySettings.GetQualityLevel(), 0, QualitySettings.names.Length - 1);
         languageSelect.InitSelect(Array.FindIndex(languages, x => x.Language == Localizer.Instance.CurrentLanguage), 0, languages.Length - 1);
         ShowValues();
+    }
+
+    void OnDisable()
+    {
+        Localizer.Instance.OnLanguageChanged -= OnLanguageChanged;
     }
 
     void SetQuality(int level)
@@ -45,6 +51,13 @@ public class SettingsPanel : MonoBehaviour
     void SetLanguage(int i)
     {
         SettingsManager.instance.Language = languages[i].Language;
+    }
+
+    void OnLanguageChanged(string language)
+    {
+        if (language != SettingsManager.instance.Language)
+            SettingsManager.instance.Language = language;
+        languageSelect.InitSelect(Array.FindIndex(languages, x => x.Language == language), 0, languages.Length - 1);
         ShowValues();
     }
 

@@ -11,7 +11,7 @@ namespace Tests
         {
             itemName = "CatpawBrew",
             potionBaseClass = "Item_CatpawBrew",
-            strength = 1,
+            strength = 3,
             recipe = new Recipe
             {
                 requiredLevel = 2,
@@ -48,10 +48,10 @@ namespace Tests
             Assert.Equal((2, 0), Left());
             Potion brewed = Assert.Single(inventory.bag);
             Assert.IsType<Item_CatpawBrew>(brewed);
-            Assert.Equal(("CatpawBrew", 1), (brewed.itemName, brewed.strength));
+            Assert.Equal(("CatpawBrew", 3), (brewed.itemName, brewed.strength));
 
             var reloaded = Add<CharacterInventory>();
-            Assert.IsType<Item_CatpawBrew>(Assert.Single(reloaded.bag));
+            Assert.Equal(3, Assert.IsType<Item_CatpawBrew>(Assert.Single(reloaded.bag)).strength);
             Assert.Equal(2, reloaded.ingredientsPocket[(int)IngredientType.Erryt].quantity);
         }
 

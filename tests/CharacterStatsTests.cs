@@ -129,12 +129,25 @@ namespace Tests
         }
 
         [Fact]
-        public void ResettingTheAssignmentPutsSkillsBackAndSavesThem()
+        public void OneBigGainRaisesEveryLevelItReaches()
         {
+            Ui();
+            var stats = Add<CharacterStats>();
+            stats.AddExperience(950);
+            Assert.Equal((3, "50/1000", 5), (stats.level, stats.GetProgressString(), stats.statPointsToSpend));
+        }
+
+        [Fact]
+        public void ResettingTheAssignmentPutsSkillsBackWithAPointPerLevelAndSavesThem()
+        {
+            PlayerPrefs.SetString("characterLevel", "3");
             var stats = Stats(greed: 3, will: 2);
             stats.ResetSkillsAssigniation();
             Assert.True(stats.skills.isInitValue());
-            Assert.True(Add<CharacterStats>().skills.isInitValue());
+            Assert.Equal(5, stats.statPointsToSpend); // three, and one for each level past the first
+            var loaded = Add<CharacterStats>();
+            Assert.True(loaded.skills.isInitValue());
+            Assert.Equal(5, loaded.statPointsToSpend);
         }
 
         [Fact]

@@ -102,6 +102,16 @@ namespace Tests
         }
 
         [Fact]
+        public void ResetQuestLevelsAreSavedForTheNextStart()
+        {
+            PlayerPrefs.SetString("QuestLevels", "2,0,4,");
+            Controller().ResetQuests();
+            PlayerPrefs.SetString("CurrentQuests", "0,2,5,");
+            var quests = Controller();
+            Assert.Equal(new[] { 50, 500, 250 }, Enumerable.Range(0, 3).Select(i => quests.GetCurrentQuest(i).doneValue));
+        }
+
+        [Fact]
         public void AnActiveQuestDoneInARunPaysShowsThePopupAndMovesUp()
         {
             var ui = Ui();

@@ -2,7 +2,9 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using BrivoVia.Localization;
+using Example;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -24,10 +26,69 @@ namespace Tests
         protected World()
         {
             Environment.SetEnvironmentVariable("UNITY_PREFS_PATH", prefs);
+            Environment.SetEnvironmentVariable("UNITY_RANDOM_SEED", "1");
             File.Delete(prefs);
             Host.Reset();
             Localizer.Instance = null;
             log.Clear();
+        }
+
+        // The start as the example's: its scenes, the one named loaded (past the tutorial unless it is due), the menu added.
+        protected static void Start(string scene = "Game", bool tutorial = false)
+        {
+            if (!tutorial)
+                PlayerPrefs.SetInt("showTutorial", 0);
+            Scenes.RegisterAll();
+            Host.LoadScene(scene);
+            Do("wait 0.2");
+        }
+
+        // Quits (prefs saved) and starts the game again from what was saved.
+        protected static void Restart()
+        {
+            Do("quit");
+            Host.Reset();
+            Start(tutorial: true);
+        }
+
+        protected static GameObject Find(string name)
+        {
+            return GameObject.Find(name);
+        }
+
+        // Typed commands, as a player types them; what they print.
+        protected static string Do(params string[] lines)
+        {
+            var output = new StringWriter();
+            foreach (string line in lines)
+                Commands.Execute(line, output);
+            return output.ToString();
+        }
+
+        // What `screen` shows on the object named ("panels" for the open panels); null when it shows nothing there.
+        protected static string Shown(string name)
+        {
+            return Do("screen").Split('\n').Select(l => l.TrimEnd('\r')).Where(l => l.StartsWith(name + ": ")).Select(l => l.Substring(name.Length + 2)).FirstOrDefault();
+        }
+
+        protected static CharacterController Runner => CharacterController.instance;
+        protected static Vector3 At => Runner.transform.position;
+        protected static StatisticsTracker Run => StatisticsTracker.instance;
+        protected static CharacterInventory Inventory => CharacterInventory.instance;
+
+        // Lets the game go on a tenth of a second at a time until done (at most a minute), when asked
+        // turning at each crossing the way its piece turns.
+        protected static void Until(Func<bool> done, string what = null, bool steer = false)
+        {
+            var turned = new List<Collider>();
+            for (int i = 0; i < 600 && !done(); i++)
+            {
+                Collider area = steer ? UnityEngine.Object.FindObjectsOfType<Collider>().FirstOrDefault(c => c.tag == "Turn" && !turned.Contains(c) && c.bounds.Contains(At)) : null;
+                if (area != null)
+                    turned.Add(area);
+                Do(area == null ? "wait 0.1" : area.transform.root.name.StartsWith("TurnLeft") ? "key LeftArrow" : "key RightArrow");
+            }
+            Assert.True(done(), what);
         }
 
         protected static T Add<T>() where T : Component

@@ -85,8 +85,8 @@ namespace UnityEngine
         // Moves the curves and sends the events of the clip from time `from` to the current time.
         void Play(float from)
         {
-            // A "Script.field" curve also moves that script's float field, as clips animate script values.
-            foreach (AnimatorCurve c in clip.curves) { values[c.parameter] = c.Evaluate(t); int d = c.parameter.IndexOf('.'); MonoBehaviour m = d < 0 ? null : GetComponents<MonoBehaviour>().FirstOrDefault(s => s.GetType().Name == c.parameter.Remove(d)); m?.GetType().GetField(c.parameter.Substring(d + 1))?.SetValue(m, values[c.parameter]); }
+            // A "Component.field" curve also moves that component's float field (CanvasGroup.alpha, a script's value), as clips animate them.
+            foreach (AnimatorCurve c in clip.curves) { values[c.parameter] = c.Evaluate(t); int d = c.parameter.IndexOf('.'); Component m = d < 0 ? null : GetComponents<Component>().FirstOrDefault(s => s.GetType().Name == c.parameter.Remove(d)); m?.GetType().GetField(c.parameter.Substring(d + 1))?.SetValue(m, values[c.parameter]); }
             foreach (AnimatorEvent e in clip.events)
                 if (e.time > from && e.time <= t) gameObject.SendMessage(e.function, e.stringParameter, SendMessageOptions.DontRequireReceiver);
         }
