@@ -56,6 +56,7 @@ namespace Example
             Camera(director, 1, 3f, 3f, -6f, -20f);
             Camera(director, 2, 8f, 2f, 30f, -90f);
             Camera(director, 3, 0f, 6f, 75f, 200f);
+            director.transform.FindChild("CutsceneCamera3").gameObject.AddComponent<CFX_Demo_RotateCamera>().rotationCenter = runner.transform;
             Animator animator = director.GetComponent<Animator>();
             animator.updateMode = AnimatorUpdateMode.UnscaledTime;
             AnimatorClip shot = Make.Clip("Cutscene.Shot", 16f);

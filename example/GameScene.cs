@@ -20,7 +20,7 @@ namespace Example
         {
             collectCoin = Effect("CollectCoin", 0.5f, typeof(CFX_AutoDestructShuriken));
             collectIngredient = Effect("CollectIngredient", 0f, typeof(CFX_AutodestructWhenNoChildren));
-            Make.Object("Sparks", collectIngredient.transform, typeof(DelayedDestroy)).GetComponent<DelayedDestroy>().delay = 0.6f;
+            Make.Object("Sparks", collectIngredient.transform, typeof(DelayedDestroy), typeof(CFX_Demo_RandomDirectionTranslate)).GetComponent<DelayedDestroy>().delay = 0.6f;
             coin = Collectible("Coin", ItemType.Coin, 0, "Coin", "Collect.Coin");
             purse = Collectible("Purse", ItemType.Purse, 0, "Purse", "Collect.Coin");
             ingredients = Enumerable.Range(0, 5).Select(i => Collectible(((IngredientType)i).ToString(), ItemType.Ingredient, i, "Ingredient", "Collect.Ingredient")).ToArray();

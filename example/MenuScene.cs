@@ -86,6 +86,11 @@ namespace Example
             logo.engImage = Make.Texture("logo_en");
             logo.polImage = Make.Texture("logo_pl");
             Press<StartRunButton>("StartRunButton", t, 0f, 110f, "menu.start", b => b.StartRun);
+            // The Game scene reached straight (opened by name, or after the cutscene) starts its run by itself.
+            if (Application.loadedLevel == 2)
+            {
+                Make.Object("AutoRunStart", t, typeof(AutoRunStart));
+            }
             Press<ResetProgressButton>("ResetProgressButton", t, -400f, -200f, "modal.reset.headline", b => b.ResetProgress);
             Press<TutorialResetter>("TutorialResetButton", t, -200f, -200f, "menu.tutorial", b => b.ResetTutorial);
             Press<RateGameButton>("RateGameButton", t, 0f, -200f, "menu.rate", b => b.OpenRate);
@@ -329,6 +334,9 @@ namespace Example
             toggle.disabledGraphic = Make.Sprite("switch_off");
             toggle.OnTurnOn = new UnityEvent();
             toggle.OnTurnOff = new UnityEvent();
+            PlaySoundByName sound = toggle.gameObject.AddComponent<PlaySoundByName>();
+            sound.clipName = "Click";
+            toggle.OnTurnOn.AddListener(sound.Play);
             return toggle;
         }
 

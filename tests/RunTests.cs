@@ -54,8 +54,8 @@ namespace Tests
             Assert.InRange(Run.distance, 25f, 35f);
             Assert.Equal(Run.distance, At.z, 1);
 
-            Start();
-            new GameObject("AutoRun", typeof(StartRunButton), typeof(AutoRunStart));
+            Host.Reset();
+            Start("Game"); // the Game scene opened straight: AutoRunStart starts the run
             Do("wait 1");
             Assert.True(Runner.startRun && Runner.realSpeed > 0f && Shown("panels") == "GamePanel");
         }

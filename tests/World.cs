@@ -34,13 +34,14 @@ namespace Tests
         }
 
         // The start as the example's: its scenes, the one named loaded (past the tutorial unless it is due), the menu added.
-        protected static void Start(string scene = "Game", bool tutorial = false)
+        // With no scene named, the start as a player has it: the loader, then the game with its menu.
+        protected static void Start(string scene = null, bool tutorial = false)
         {
             if (!tutorial)
                 PlayerPrefs.SetInt("showTutorial", 0);
             Scenes.RegisterAll();
-            Host.LoadScene(scene);
-            Do("wait 0.2");
+            Host.LoadScene(scene ?? "Loader");
+            Do(scene == null ? "wait 5.2" : "wait 0.2");
         }
 
         // Quits (prefs saved) and starts the game again from what was saved.
