@@ -34,20 +34,9 @@ namespace Example
             return Ui(name, null, Screen.width / 2f, Screen.height / 2f, Screen.width, Screen.height).transform;
         }
 
-        public static Text Label(string name, Transform parent, float x, float y, string text)
+        public static Text Label(string name, Transform parent, float x, float y, float width = 600f, float height = 60f)
         {
-            Text label = Ui(name, parent, x, y, 600f, 60f, typeof(Text)).GetComponent<Text>();
-            label.text = text;
-            return label;
-        }
-
-        // A Text whose words come from the language files.
-        public static LocalizedText Localized(string name, Transform parent, float x, float y, string key, LocalizedText.Case textCase = LocalizedText.Case.UPPER)
-        {
-            LocalizedText text = (LocalizedText)Ui(name, parent, x, y, 600f, 60f).AddComponent(typeof(LocalizedText));
-            text.Key = key;
-            text.textCase = textCase;
-            return text;
+            return Ui(name, parent, x, y, width, height, typeof(Text)).GetComponent<Text>();
         }
 
         public static Button Button(string name, Transform parent, float x, float y, UnityAction onClick = null)
@@ -80,11 +69,6 @@ namespace Example
             return new Texture2D(64, 64) { name = name };
         }
 
-        public static AudioClip Sound(string name, float length = 1f)
-        {
-            return new AudioClip(name, length);
-        }
-
         public static RuntimeAnimatorController Animations(string entryState, params AnimatorClip[] clips)
         {
             return new RuntimeAnimatorController { name = entryState, entryState = entryState, clips = new List<AnimatorClip>(clips) };
@@ -107,9 +91,9 @@ namespace Example
             return curve;
         }
 
-        public static AnimatorEvent Event(float time, string function, string parameter = null)
+        public static AnimatorEvent Event(float time, string function)
         {
-            return new AnimatorEvent { time = time, function = function, stringParameter = parameter };
+            return new AnimatorEvent { time = time, function = function };
         }
 
         public static void Wake()

@@ -73,7 +73,7 @@ namespace Example
             animator.runtimeAnimatorController = Make.Animations("Cutscene.Shot", shot);
 
             Transform canvas = Make.Canvas("CutsceneCanvas");
-            Text time = Make.Label("CutsceneTime", canvas, -440f, 320f, "");
+            Text time = Make.Label("CutsceneTime", canvas, -440f, 320f);
             time.gameObject.AddComponent<CutsceneTimeDisplayer>().time = time;
         }
 

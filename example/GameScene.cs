@@ -244,7 +244,7 @@ namespace Example
         static AudioSource Music(Transform parent, string name, float volume)
         {
             AudioSource source = Make.Object(name, parent, typeof(AudioSource)).GetComponent<AudioSource>();
-            source.clip = Make.Sound(name + "Theme", 120f);
+            source.clip = new AudioClip(name + "Theme", 120f);
             source.loop = true;
             source.volume = volume;
             return source;
@@ -253,7 +253,7 @@ namespace Example
         // "Name:length ..." as sounds labelled by their clips' names (the managers fill empty labels in).
         static List<LabeledSound> Sounds(string list)
         {
-            return list.Split(' ').Select(s => s.Split(':')).Select(s => new LabeledSound { label = string.Empty, clip = Make.Sound(s[0], float.Parse(s[1], CultureInfo.InvariantCulture)) }).ToList();
+            return list.Split(' ').Select(s => s.Split(':')).Select(s => new LabeledSound { label = string.Empty, clip = new AudioClip(s[0], float.Parse(s[1], CultureInfo.InvariantCulture)) }).ToList();
         }
 
         // The clips move the runner's height, collider, speed and camera; jump and slide send their

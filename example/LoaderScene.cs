@@ -34,7 +34,6 @@ namespace Example
             RectTransform content = (RectTransform)Make.Ui("TipsContent", scroll.transform, -1280f, 0f, 1280f, 400f).transform;
             content.pivot = new Vector2(0f, 1f);
             scroll.GetComponent<ScrollRect>().content = content;
-            scroll.GetComponent<ScrollRect>().horizontal = true;
 
             HorizontalScrollSnap snap = scroll.GetComponent<HorizontalScrollSnap>();
             snap.PrevButton = Make.Button("PrevButton", canvas, -560f, 40f);

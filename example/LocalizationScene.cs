@@ -25,15 +25,15 @@ namespace Example
             Bind("DressName", binder, 40f, "MockKeyProvider.DressNameKey", UpdateEvent.PropertyChanged);
             Bind("HatName", binder, -40f, "MockKeyProvider.HatNameKey", UpdateEvent.LateUpdate);
 
-            Text mono = Make.Label("TestLocalizedMono", canvas, 0f, 40f, "");
+            Text mono = Make.Label("TestLocalizedMono", canvas, 0f, 40f);
             TestLocalizedMono test = mono.gameObject.AddComponent<TestLocalizedMono>();
             test.Text = mono;
             test.Key = "key1";
-            Make.Label("LocalizationExample", canvas, 0f, -40f, "").gameObject.AddComponent<LocalizationExample>();
+            Make.Label("LocalizationExample", canvas, 0f, -40f).gameObject.AddComponent<LocalizationExample>();
 
             GameObject own = Make.Ui("OwnLocalizer", canvas, 0f, -200f, 1280f, 100f, typeof(MonoLocalizer), typeof(ChangeLanguageOnStart));
             own.GetComponent<ChangeLanguageOnStart>().lang = "pl";
-            Text tip = Make.Label("OwnLocalizedTip", own.transform, 0f, 0f, "");
+            Text tip = Make.Label("OwnLocalizedTip", own.transform, 0f, 0f);
             test = tip.gameObject.AddComponent<TestLocalizedMono>();
             test.Text = tip;
             test.Key = "loader.text.1";
@@ -41,7 +41,7 @@ namespace Example
 
         static void Bind(string name, GameObject target, float y, string path, UpdateEvent updateOn)
         {
-            BindTextWithLocalizationKey bind = Make.Label(name, target.transform, 0f, y, "").gameObject.AddComponent<BindTextWithLocalizationKey>();
+            BindTextWithLocalizationKey bind = Make.Label(name, target.transform, 0f, y).gameObject.AddComponent<BindTextWithLocalizationKey>();
             bind.Target = target;
             bind.PropertyPath = path;
             bind.UpdateOn = updateOn;

@@ -106,7 +106,7 @@ namespace Example
             Transform t = hud.transform;
             Make.Ui("Score", t, -480f, 320f, 300f, 60f, typeof(ScoreDisplayer));
             Make.Ui("Coins", t, -480f, 260f, 300f, 60f, typeof(CoinsDisplayer));
-            hitPoints = Make.Ui("HitPoints", t, 0f, 320f, 400f, 60f, typeof(Text)).GetComponent<Text>();
+            hitPoints = Make.Label("HitPoints", t, 0f, 320f, 400f);
             Press<PauseButton>("PauseButton", t, 580f, 310f, null, b => b.Pause);
 
             TonicButton tonic = Press<TonicButton>("TonicButton", t, 540f, -240f, null, b => b.TryDrink);
@@ -139,12 +139,12 @@ namespace Example
             Transform t = retry.transform;
             Words("RetryTitle", t, 0f, 260f, "retry.title");
             Words("RetryScoreLabel", t, -150f, 170f, "retry.score", 300f);
-            retry.scoreText = Make.Ui("RetryScore", t, 150f, 170f, 300f, 60f, typeof(Text)).GetComponent<Text>();
+            retry.scoreText = Make.Label("RetryScore", t, 150f, 170f, 300f);
             Words("RetryHighscoreLabel", t, -150f, 110f, "retry.highscore", 300f);
-            retry.highscoreText = Make.Ui("RetryHighscore", t, 150f, 110f, 300f, 60f, typeof(Text)).GetComponent<Text>();
+            retry.highscoreText = Make.Label("RetryHighscore", t, 150f, 110f, 300f);
             Press("ReviveForCoinsButton", t, -200f, 0f, "retry.revive", retry.ReviveForCoins);
-            retry.priceText = Make.Ui("RevivePrice", t, -200f, -60f, 160f, 40f, typeof(Text)).GetComponent<Text>();
-            retry.discountText = Make.Ui("ReviveDiscount", t, -200f, -100f, 160f, 40f, typeof(Text)).GetComponent<Text>();
+            retry.priceText = Make.Label("RevivePrice", t, -200f, -60f, 160f, 40f);
+            retry.discountText = Make.Label("ReviveDiscount", t, -200f, -100f, 160f, 40f);
             Press("ReviveAfterAdButton", t, 200f, 0f, "retry.reviveAd", retry.ReviveAfterAd);
             Press("RetryMenuButton", t, -200f, -200f, "pause.menu", retry.BackToMenu);
             Press("PlayAgainButton", t, 200f, -200f, "retry.playAgain", retry.PlayAgain);
@@ -164,7 +164,7 @@ namespace Example
             alchemy.ingredientsBreakdown.ingredientPrefab = ingredient;
             alchemy.ingredientsBreakdown.GetComponent<HorizontalLayoutGroup>().spacing = 110f; // room for the coins' amount
             Transform money = Picture("Money", alchemy.ingredientsBreakdown.transform, -420f, 0f, 60f, 60f).transform;
-            Make.Ui("MoneyAmount", money, 70f, 0f, 100f, 60f, typeof(Text));
+            Make.Label("MoneyAmount", money, 70f, 0f, 100f);
             Back("AlchemyBackButton", t);
             Overlay("AlchemyTutorial", t, "tutorial.overlay.alchemy");
             return page;
@@ -174,7 +174,7 @@ namespace Example
         {
             IngridientItem item = Make.Ui("Ingredient", null, 0f, 0f, 60f, 60f, typeof(IngridientItem)).GetComponent<IngridientItem>();
             item.icon = Picture("Icon", item.transform, 0f, 10f, 40f, 40f);
-            item.quantity = Make.Ui("Quantity", item.transform, 0f, -20f, 60f, 20f, typeof(Text)).GetComponent<Text>();
+            item.quantity = Make.Label("Quantity", item.transform, 0f, -20f, 60f, 20f);
             return Make.Prefab(item.gameObject);
         }
 
@@ -193,7 +193,7 @@ namespace Example
             item.ingredientPrefab = ingredient;
             item.mixButton = Press("MixButton", item.regularItem.transform, 380f, 10f, "menu.alchemy.mix", null);
             item.buyoutPriceTag = Picture("BuyoutPriceTag", item.regularItem.transform, 380f, -45f, 160f, 30f).gameObject;
-            Make.Ui("BuyoutPrice", item.buyoutPriceTag.transform, 0f, 0f, 160f, 30f, typeof(Text));
+            Make.Label("BuyoutPrice", item.buyoutPriceTag.transform, 0f, 0f, 160f, 30f);
             item.lockedOverlay = Picture("LockedOverlay", t, 200f, 0f, 600f, 120f).gameObject;
             item.lockedText = Words("LockedText", item.lockedOverlay.transform, 0f, 0f, "menu.alchemy.locked", 600f, 60f).GetComponent<Text>();
             return Make.Prefab(item.gameObject);
@@ -210,7 +210,7 @@ namespace Example
             InventoryListItem listItem = Make.Ui("InventoryListItem", null, 220f, 500f, 280f, 80f, typeof(Image), typeof(InventoryListItem)).GetComponent<InventoryListItem>();
             listItem.icon = Picture("Icon", listItem.transform, -100f, 0f, 60f, 70f);
             listItem.liquidIcon = Picture("Liquid", listItem.transform, -100f, -15f, 60f, 35f);
-            listItem.count = Make.Ui("Count", listItem.transform, 60f, 0f, 100f, 60f, typeof(Text)).GetComponent<Text>();
+            listItem.count = Make.Label("Count", listItem.transform, 60f, 0f, 100f);
             listItem.selectionMark = Picture("SelectionMark", listItem.transform, 125f, 0f, 20f, 60f).gameObject;
             inventory.listItemPrefab = Make.Prefab(listItem.gameObject);
 
@@ -257,10 +257,10 @@ namespace Example
             Transform t = page.transform;
             CharacterPanel character = page.gameObject.AddComponent<CharacterPanel>();
             Words("CharacterLevelLabel", t, -400f, 300f, "character.level", 200f);
-            character.levelText = Make.Ui("CharacterLevel", t, -250f, 300f, 100f, 60f, typeof(Text)).GetComponent<Text>();
-            character.progressText = Make.Ui("CharacterProgress", t, -400f, 240f, 300f, 60f, typeof(Text)).GetComponent<Text>();
+            character.levelText = Make.Label("CharacterLevel", t, -250f, 300f, 100f);
+            character.progressText = Make.Label("CharacterProgress", t, -400f, 240f, 300f);
             Words("StatPointsLabel", t, 0f, 300f, "character.points", 300f);
-            character.pointsText = Make.Ui("StatPoints", t, 200f, 300f, 100f, 60f, typeof(Text)).GetComponent<Text>();
+            character.pointsText = Make.Label("StatPoints", t, 200f, 300f, 100f);
             character.topSkillName = Words("TopSkillName", t, 0f, 240f, "character.stats.thoughness", 250f);
             character.topSkillRank = Words("TopSkillRank", t, 250f, 240f, "character.rank.1", 250f);
             character.secondSkillName = Words("SecondSkillName", t, 0f, 190f, "character.stats.alchemic", 250f);
@@ -273,12 +273,12 @@ namespace Example
                 string key = "character.stats." + stat.ToString().ToLower();
                 skill.headline = Words(stat + "Name", skill.transform, -380f, 0f, key, 220f);
                 skill.description = Words(stat + "Desc", skill.transform, 0f, 0f, key + "Desc", 520f, 70f, LocalizedText.Case.Normal);
-                skill.levelLabel = Make.Ui(stat + "Level", skill.transform, 320f, 0f, 80f, 60f, typeof(Text)).GetComponent<Text>();
+                skill.levelLabel = Make.Label(stat + "Level", skill.transform, 320f, 0f, 80f);
                 skill.plusButton = Press(stat + "Plus", skill.transform, 430f, 0f, null, null);
                 ((RectTransform)skill.plusButton.transform).sizeDelta = new Vector2(60f, 60f);
             }
             Press("ResetSkillsButton", t, 200f, -300f, "character.resetSkills", character.ResetSkills);
-            character.assignCostText = Make.Ui("AssignCost", t, 340f, -300f, 100f, 60f, typeof(Text)).GetComponent<Text>();
+            character.assignCostText = Make.Label("AssignCost", t, 340f, -300f, 100f);
             Back("CharacterBackButton", t);
             Overlay("CharacterTutorial", t, "tutorial.overlay.character");
             return page;
@@ -296,11 +296,11 @@ namespace Example
             {
                 float y = 220f - 140f * i;
                 quests.questDescriptions[i] = Words("Quest" + i, t, -150f, y, "quests.gold", 800f, 60f, LocalizedText.Case.Normal);
-                quests.questProgress[i] = Make.Ui("Quest" + i + "Progress", t, 400f, y, 200f, 60f, typeof(Text)).GetComponent<Text>();
+                quests.questProgress[i] = Make.Label("Quest" + i + "Progress", t, 400f, y, 200f);
                 quests.questRewards[i] = Words("Quest" + i + "Reward", t, -150f, y - 50f, "quests.reward.coins", 800f, 40f, LocalizedText.Case.Normal);
             }
             Press("NewQuestsButton", t, 200f, -250f, "quests.newQuests", quests.BuyNewQuests);
-            quests.newQuestsCostText = Make.Ui("NewQuestsCost", t, 340f, -250f, 100f, 60f, typeof(Text)).GetComponent<Text>();
+            quests.newQuestsCostText = Make.Label("NewQuestsCost", t, 340f, -250f, 100f);
             Back("QuestsBackButton", t);
             Overlay("QuestsTutorial", t, "tutorial.overlay.quests");
             return page;
@@ -348,7 +348,7 @@ namespace Example
             select.prevButton = Press(name + "Prev", select.transform, -160f, 0f, null, null);
             select.nextButton = Press(name + "Next", select.transform, 160f, 0f, null, null);
             ((RectTransform)select.prevButton.transform).sizeDelta = ((RectTransform)select.nextButton.transform).sizeDelta = new Vector2(60f, 60f);
-            select.valueText = Make.Ui(name + "Value", select.transform, 0f, 0f, 240f, 60f, typeof(Text)).GetComponent<Text>();
+            select.valueText = Make.Label(name + "Value", select.transform, 0f, 0f, 240f);
             return select;
         }
 
@@ -434,10 +434,12 @@ namespace Example
             return handler;
         }
 
+        // A Text whose words come from the language files.
         static LocalizedText Words(string name, Transform parent, float x, float y, string key, float width = 600f, float height = 60f, LocalizedText.Case textCase = LocalizedText.Case.UPPER)
         {
-            LocalizedText text = Make.Localized(name, parent, x, y, key, textCase);
-            ((RectTransform)text.transform).sizeDelta = new Vector2(width, height);
+            LocalizedText text = Make.Ui(name, parent, x, y, width, height).AddComponent<LocalizedText>();
+            text.Key = key;
+            text.textCase = textCase;
             return text;
         }
 

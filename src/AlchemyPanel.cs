@@ -24,8 +24,7 @@ public class AlchemyPanel : MonoBehaviour
 
         foreach (var potion in CookBook.Instance.recipes)
         {
-            var go = (GameObject)Instantiate(alchemyItemPrefab);
-            go.transform.SetParent(alchemyList);
+            var go = alchemyList.PlacePrefabAsChild(alchemyItemPrefab, false);
             go.transform.localScale = Vector3.one;
             var item = go.GetComponent<AlchemyItem>();
             item.Init(potion);

@@ -54,6 +54,18 @@ public class CharacterInventory : MonoBehaviour
         UpdatePlayerPrefs();
     }
 
+    // Takes the price if the coins are enough, else tells the player so.
+    public bool Pay(int price)
+    {
+        if (numOfCoins < price)
+        {
+            InterfaceManager.instance.ShowNotfication("menu.alchemy.notenough");
+            return false;
+        }
+        TakeCoins(price);
+        return true;
+    }
+
     public bool CheckIngredientAvaibility(IngredientWithQuantity iwq)
     {
         return ingredientsPocket[(int)iwq.ingredientType].quantity >= iwq.quantity;

@@ -35,12 +35,8 @@ public class CharacterPanel : MonoBehaviour
 
     public void ResetSkills()
     {
-        if (CharacterInventory.instance.numOfCoins < CharacterStats.instance.newAssignCost)
-        {
-            InterfaceManager.instance.ShowNotfication("menu.alchemy.notenough");
+        if (!CharacterInventory.instance.Pay(CharacterStats.instance.newAssignCost))
             return;
-        }
-        CharacterInventory.instance.TakeCoins(CharacterStats.instance.newAssignCost);
         CharacterStats.instance.ResetSkillsAssigniation();
         UpdatePanel();
     }

@@ -83,8 +83,7 @@ public class InventoryPanel : MonoBehaviour
                 continue;
             kinds.Add(Kind(p));
 
-            var go = (GameObject)Instantiate(listItemPrefab);
-            go.transform.SetParent(itemsList);
+            var go = itemsList.PlacePrefabAsChild(listItemPrefab, false);
             go.transform.localScale = Vector3.one;
             var item = go.GetComponent<InventoryListItem>();
             item.Init(this, p, CharacterInventory.instance.bag.FindAll(x => Kind(x) == Kind(p)).Count);

@@ -24,12 +24,8 @@ public class QuestsPanel : MonoBehaviour
 
     public void BuyNewQuests()
     {
-        if (CharacterInventory.instance.numOfCoins < QuestController.instance.newQuestsCost)
-        {
-            InterfaceManager.instance.ShowNotfication("menu.alchemy.notenough");
+        if (!CharacterInventory.instance.Pay(QuestController.instance.newQuestsCost))
             return;
-        }
-        CharacterInventory.instance.TakeCoins(QuestController.instance.newQuestsCost);
         QuestController.instance.GetNewQuests();
         UpdateQuests();
     }

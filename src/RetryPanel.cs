@@ -29,15 +29,8 @@ public class RetryPanel : AnimatorPanel
 
     public void ReviveForCoins()
     {
-        if (CharacterInventory.instance.numOfCoins >= price)
-        {
-            CharacterInventory.instance.TakeCoins(price);
+        if (CharacterInventory.instance.Pay(price))
             Revive();
-        }
-        else
-        {
-            InterfaceManager.instance.ShowNotfication("menu.alchemy.notenough");
-        }
     }
 
     public void ReviveAfterAd()

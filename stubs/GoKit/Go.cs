@@ -69,7 +69,7 @@ public class GoTween : AbstractGoTween
             for (int i = 0; i < props.Count; i++)
             {
                 from[i] = get(props[i].name);
-                to[i] = props[i].isRelative ? add(from[i], props[i].value) : props[i].value;
+                to[i] = props[i].isRelative ? (Vector3)from[i] + (Vector3)props[i].value : props[i].value;
             }
         }
         if (delayed < config.delay)
@@ -104,11 +104,6 @@ public class GoTween : AbstractGoTween
         }
     }
 
-    static object add(object a, object b)
-    {
-        return a is float f ? f + (float)b : (object)((Vector3)a + (Vector3)b);
-    }
-
     const BindingFlags Flags = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
 
     object get(string name)
@@ -140,10 +135,10 @@ public class GoTweenConfig
         return this;
     }
 
-    public GoTweenConfig floatProp(string propertyName, float endValue, bool isRelative = false) { return prop(propertyName, endValue, isRelative); }
+    public GoTweenConfig floatProp(string propertyName, float endValue) { return prop(propertyName, endValue, false); }
     public GoTweenConfig colorProp(string propertyName, Color endValue) { return prop(propertyName, endValue, false); }
     public GoTweenConfig position(Vector3 endValue, bool isRelative = false) { return prop("position", endValue, isRelative); }
-    public GoTweenConfig localPosition(Vector3 endValue, bool isRelative = false) { return prop("localPosition", endValue, isRelative); }
+    public GoTweenConfig localPosition(Vector3 endValue) { return prop("localPosition", endValue, false); }
     public GoTweenConfig rotation(Vector3 endValue, bool isRelative = false) { return prop("eulerAngles", endValue, isRelative); }
     public GoTweenConfig setIterations(int iterations) { this.iterations = iterations; return this; }
     public GoTweenConfig setDelay(float seconds) { delay = seconds; return this; }

@@ -1,5 +1,4 @@
-// Stand-in for the engine's UI controls (UnityEngine.UI Selectable, Button, Toggle): a pointer click on an
-// active, interactable control presses the button or flips the toggle.
+// Stand-in for the engine's UI controls (UnityEngine.UI Selectable, Button, Toggle): the click event, the toggle's value.
 using UnityEngine.Events;
 using UnityEngine.EventSystems;
 
@@ -9,21 +8,17 @@ namespace UnityEngine.UI
     {
         public bool interactable = true;
         public Graphic targetGraphic;
-
-        protected bool CanPress() { return interactable && enabled && gameObject.activeInHierarchy; }
     }
 
-    public class Button : Selectable, IPointerClickHandler
+    public class Button : Selectable
     {
         [System.Serializable]
         public class ButtonClickedEvent : UnityEvent { }
 
         public ButtonClickedEvent onClick = new ButtonClickedEvent();
-
-        public void OnPointerClick(PointerEventData eventData) { if (CanPress()) onClick.Invoke(); }
     }
 
-    public class Toggle : Selectable, IPointerClickHandler
+    public class Toggle : Selectable
     {
         [System.Serializable]
         public class ToggleEvent : UnityEvent<bool> { }
@@ -36,7 +31,5 @@ namespace UnityEngine.UI
             get { return _isOn; }
             set { if (_isOn == value) return; _isOn = value; onValueChanged.Invoke(value); }
         }
-
-        public void OnPointerClick(PointerEventData eventData) { if (CanPress()) isOn = !isOn; }
     }
 }

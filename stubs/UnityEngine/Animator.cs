@@ -31,7 +31,7 @@ namespace UnityEngine
     public class AnimatorEvent
     {
         public float time;
-        public string function, stringParameter;
+        public string function;
     }
 
     public class RuntimeAnimatorController : Object
@@ -88,7 +88,7 @@ namespace UnityEngine
             // A "Component.field" curve also moves that component's float field (CanvasGroup.alpha, a script's value), as clips animate them.
             foreach (AnimatorCurve c in clip.curves) { values[c.parameter] = c.Evaluate(t); int d = c.parameter.IndexOf('.'); Component m = d < 0 ? null : GetComponents<Component>().FirstOrDefault(s => s.GetType().Name == c.parameter.Remove(d)); m?.GetType().GetField(c.parameter.Substring(d + 1))?.SetValue(m, values[c.parameter]); }
             foreach (AnimatorEvent e in clip.events)
-                if (e.time > from && e.time <= t) gameObject.SendMessage(e.function, e.stringParameter, SendMessageOptions.DontRequireReceiver);
+                if (e.time > from && e.time <= t) gameObject.SendMessage(e.function, null, SendMessageOptions.DontRequireReceiver);
         }
 
         internal override void Tick()

@@ -8,15 +8,13 @@ namespace UnityEngine
 
     public static class Input
     {
-        static readonly HashSet<KeyCode> pressed = new HashSet<KeyCode>(), down = new HashSet<KeyCode>(), up = new HashSet<KeyCode>(), last = new HashSet<KeyCode>();
+        static readonly HashSet<KeyCode> pressed = new HashSet<KeyCode>(), down = new HashSet<KeyCode>();
         static bool nextHeld, held, wasHeld;
         static Vector3 nextPos;
 
         public static Vector3 mousePosition { get; private set; }
         public static DeviceOrientation deviceOrientation => DeviceOrientation.Unknown;
         public static bool GetKeyDown(KeyCode key) => down.Contains(key);
-        public static bool GetKey(KeyCode key) => down.Contains(key);
-        public static bool GetKeyUp(KeyCode key) => up.Contains(key);
         public static bool GetMouseButton(int button) => button == 0 && held;
         public static bool GetMouseButtonDown(int button) => button == 0 && held && !wasHeld;
         public static bool GetMouseButtonUp(int button) => button == 0 && !held && wasHeld;
@@ -27,7 +25,6 @@ namespace UnityEngine
         // At the start of a frame: what the host set becomes this frame's input.
         internal static void Latch()
         {
-            up.UnionWith(last);
             down.UnionWith(pressed);
             pressed.Clear();
             held = nextHeld;
@@ -37,16 +34,13 @@ namespace UnityEngine
         // At the end of a frame the edges are spent.
         internal static void Clear()
         {
-            last.Clear();
-            last.UnionWith(down);
             down.Clear();
-            up.Clear();
             wasHeld = held;
         }
 
         internal static void Reset()
         {
-            pressed.Clear(); down.Clear(); up.Clear(); last.Clear();
+            pressed.Clear(); down.Clear();
             nextHeld = held = wasHeld = false;
             nextPos = mousePosition = Vector3.zero;
         }

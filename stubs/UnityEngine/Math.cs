@@ -75,24 +75,24 @@ namespace UnityEngine
         {
             Vector3 f = forward.normalized, r = Vector3.Cross(up, f).normalized;
             if (r.sqrMagnitude < 1e-6f) r = Vector3.right;
-            Vector3 u = Vector3.Cross(f, r);
-            float yaw = (float)Math.Atan2(f.x, f.z) * Mathf.Rad2Deg, pitch = (float)Math.Asin(Mathf.Clamp(-f.y, -1, 1)) * Mathf.Rad2Deg;
-            Quaternion q = Euler(pitch, yaw, 0);
-            Vector3 u0 = q * Vector3.up;
-            float roll = (float)Math.Atan2(Vector3.Dot(Vector3.Cross(u0, u), f), Vector3.Dot(u0, u)) * Mathf.Rad2Deg;
-            return Euler(pitch, yaw, roll);
+            return Euler(Angles(f, Vector3.Cross(f, r)));
         }
 
         public Vector3 eulerAngles
         {
             get
             {
-                Vector3 f = this * Vector3.forward, u = this * Vector3.up;
-                float yaw = (float)Math.Atan2(f.x, f.z) * Mathf.Rad2Deg, pitch = (float)Math.Asin(Mathf.Clamp(-f.y, -1, 1)) * Mathf.Rad2Deg;
-                Vector3 u0 = Euler(pitch, yaw, 0) * Vector3.up;
-                float roll = (float)Math.Atan2(Vector3.Dot(Vector3.Cross(u0, u), f), Vector3.Dot(u0, u)) * Mathf.Rad2Deg;
-                return new Vector3(Mathf.Repeat(pitch, 360), Mathf.Repeat(yaw, 360), Mathf.Repeat(roll, 360));
+                Vector3 e = Angles(this * Vector3.forward, this * Vector3.up);
+                return new Vector3(Mathf.Repeat(e.x, 360), Mathf.Repeat(e.y, 360), Mathf.Repeat(e.z, 360));
             }
+        }
+
+        // Pitch, yaw and roll (degrees) of the rotation with forward f and up u.
+        static Vector3 Angles(Vector3 f, Vector3 u)
+        {
+            float yaw = (float)Math.Atan2(f.x, f.z) * Mathf.Rad2Deg, pitch = (float)Math.Asin(Mathf.Clamp(-f.y, -1, 1)) * Mathf.Rad2Deg;
+            Vector3 u0 = Euler(pitch, yaw, 0) * Vector3.up;
+            return new Vector3(pitch, yaw, (float)Math.Atan2(Vector3.Dot(Vector3.Cross(u0, u), f), Vector3.Dot(u0, u)) * Mathf.Rad2Deg);
         }
 
         public static Quaternion operator *(Quaternion a, Quaternion b) => new Quaternion(

@@ -17,13 +17,13 @@ namespace UnityEngine
     public class ParticleSystem : Component
     {
         public float duration = 1f;
-        public bool loop, playOnAwake = true, enableEmission = true;
+        public bool loop, enableEmission = true;
         [System.NonSerialized] float time;
         public bool isPlaying { get; private set; }
 
         void OnEnable()
         {
-            if (playOnAwake) Play(false);
+            Play(false);
         }
 
         public void Play(bool withChildren = true)
