@@ -2,7 +2,8 @@
  * Keeps hallwaysCount hallway pieces placed ahead of the runner: each new piece goes at the
  * previous piece's child "NextSlotDummy" and gets a collectible on each child "CollectibleSlot";
  * every emptyHallwaysInterval-th piece comes from the pieces without obstacles. A piece is removed
- * once the runner is removeDistance past its end.
+ * once the runner is removeDistance past its end. No piece turns the track back against the
+ * start's heading, so the track never comes back over the start or a piece still placed.
  */
 using UnityEngine;
 using System.Collections.Generic;
@@ -19,6 +20,7 @@ public class PrefabPlacer : MonoBehaviour
     public GameObject nextSlotDummy;
 
     private GameObject startSlotDummy;
+    private Vector3 startHeading;
     private List<GameObject> hallways = new List<GameObject>();
     private int placedCount;
 
@@ -30,6 +32,7 @@ public class PrefabPlacer : MonoBehaviour
     void Start()
     {
         startSlotDummy = nextSlotDummy;
+        startHeading = startSlotDummy.transform.parent.forward;
     }
 
     void Update()
@@ -50,7 +53,13 @@ public class PrefabPlacer : MonoBehaviour
     {
         placedCount++;
         List<GameObject> prefabs = placedCount % emptyHallwaysInterval == 0 ? emptyHallwayPrefabs : hallwayPrefabs;
-        GameObject hallway = (GameObject)Instantiate(prefabs[Random.Range(0, prefabs.Count)], nextSlotDummy.transform.position, nextSlotDummy.transform.rotation);
+        GameObject prefab;
+        do
+        {
+            prefab = prefabs[Random.Range(0, prefabs.Count)];
+        }
+        while (Vector3.Dot(nextSlotDummy.transform.rotation * prefab.transform.FindChild("NextSlotDummy").localRotation * Vector3.forward, startHeading) < -0.5f);
+        GameObject hallway = (GameObject)Instantiate(prefab, nextSlotDummy.transform.position, nextSlotDummy.transform.rotation);
         foreach (Transform slot in hallway.GetComponentsInChildren<Transform>())
         {
             if (slot.name == "CollectibleSlot")

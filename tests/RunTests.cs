@@ -1,3 +1,4 @@
+using System;
 using System.Linq;
 using Example;
 using UnityEngine;
@@ -84,6 +85,11 @@ namespace Tests
             Assert.True(Find("StartingSetup") != null && Pieces()[0].name != pieces[1].name);
             Near(StartSlot, Pieces()[0].position);
             Near(new Vector3(0f, 1f, 0f), At);
+
+            Environment.SetEnvironmentVariable("UNITY_RANDOM_SEED", "6"); // a seed whose pieces turned back over the start
+            Host.Reset();
+            Start();
+            Assert.All(Pieces(), p => Assert.True(p.position.z > StartSlot.z - 1f, p.name + " at " + p.position));
         }
 
         [Fact]
