@@ -1,15 +1,16 @@
 /*
  * Lists the bag's potions (one InventoryListItem per kind, with its count), keeps one selected and
  * shows it in the InventoryItemSelector, starts dragging the pressed item with the
- * InventoryDragItem, and equips a potion into a free InventoryBeltSlot of its type. On its first
- * show, and after the inventory was reset, it empties the slots and puts the saved belt and tonic
- * back into them.
+ * InventoryDragItem, and equips a potion into a free InventoryBeltSlot of its type; with the bag
+ * empty nothing is selected and the empty slots close. On its first show, and after the inventory
+ * was reset, it empties the slots and puts the saved belt and tonic back into them.
  */
 using System;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.EventSystems;
+using UnityEngine.UI;
 
 public class InventoryPanel : MonoBehaviour
 {
@@ -101,6 +102,14 @@ public class InventoryPanel : MonoBehaviour
         {
             selectedPotion = null;
             InventoryListItem.selected = null;
+            foreach (var slot in GetComponentsInChildren<InventoryBeltSlot>())
+            {
+                if (slot.IsEmpty())
+                {
+                    slot.GetComponent<Button>().interactable = false;
+                    slot.gameObject.SendMessage("CloseSlotGraphic");
+                }
+            }
         }
     }
 

@@ -61,6 +61,8 @@ namespace Tests
             Restart();
             Do("click InventoryButton", "wait 0.5");
             Assert.Equal(("Item_StoneskinBrew.1,Item_StoneskinBrew.1,", "Item_MagnetTonic.1,", true), (Kept("Bag"), Kept("Tonic"), Find("TonicSlotUnequip") != null));
+            Do("click BeltSlot1", "click BeltSlot2", "wait 0.1"); // the bag emptied: the open slot closes
+            Assert.Equal("error: BeltSlot3 is not interactable", Do("click BeltSlot3").Trim());
         }
 
         [Fact]

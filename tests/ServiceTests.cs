@@ -122,7 +122,7 @@ namespace Tests
         }
 
         [Fact]
-        public void J22_OfflineTheReviveAdIsTheLocalOneAndTheRunsEndIsReported()
+        public void J22_OfflineOrWithNoAdReadyTheReviveAdIsTheLocalOneAndTheRunsEndIsReported()
         {
             Start();
             Assert.Contains("Advertisement.Initialize(YOUR_UNITY_ADS_GAME_ID, False)", log);
@@ -132,6 +132,15 @@ namespace Tests
             Assert.Equal(("Video ends in 5 seconds", true), (Shown("SecondsLeft"), Object.FindObjectOfType<OrientationSwitcher>().isActive));
             Do("wait 5.5");
             Assert.Equal((null, ScreenOrientation.AutoRotation, 1, false), (Shown("SecondsLeft"), UnityEngine.Screen.orientation, Run.revives, Runner.IsDead));
+            Until(() => Runner.IsDead);
+            Environment.SetEnvironmentVariable("UNITY_PLATFORM", "Android"); // online on Android the ads stand-in is asked first
+            Environment.SetEnvironmentVariable("UNITY_INTERNET_REACHABILITY", "ReachableViaLocalAreaNetwork");
+            Do("wait 0.5", "click ReviveAfterAdButton", "wait 0.2");
+            Environment.SetEnvironmentVariable("UNITY_PLATFORM", null);
+            Environment.SetEnvironmentVariable("UNITY_INTERNET_REACHABILITY", null);
+            Assert.Equal(("Advertisement.IsReady() -> false", "Video ends in 5 seconds"), (log.Last(l => l.StartsWith("Advertisement.")), Shown("SecondsLeft")));
+            Do("wait 5.5");
+            Assert.Equal((2, false), (Run.revives, Runner.IsDead));
             Until(() => Runner.IsDead);
             Do("click RetryMenuButton", "wait 2");
             Assert.Contains(log, l => l.StartsWith("UnityAnalytics.CustomEvent(GameOver: Score="));

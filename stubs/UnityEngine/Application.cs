@@ -16,7 +16,8 @@ namespace UnityEngine
             : OperatingSystem.IsWindows() ? RuntimePlatform.WindowsPlayer : OperatingSystem.IsMacOS() ? RuntimePlatform.OSXPlayer : RuntimePlatform.LinuxPlayer;
         public static bool isEditor => false;
         public static bool isPlaying => true;
-        public static NetworkReachability internetReachability => NetworkReachability.NotReachable;
+        public static NetworkReachability internetReachability =>
+            Enum.TryParse(Environment.GetEnvironmentVariable("UNITY_INTERNET_REACHABILITY"), out NetworkReachability r) ? r : NetworkReachability.NotReachable;
         public static int targetFrameRate { get; set; } = -1;
         public static int loadedLevel { get; internal set; }
 
