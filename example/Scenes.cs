@@ -16,6 +16,7 @@ namespace Example
             Register(2, "Game", GameScene.Build);
             Register(3, "Menu", MenuScene.Build);
             Register(4, "Localization", LocalizationScene.Build);
+            Register(5, "Messaging", MessagingScene.Build);
             foreach (IngredientType type in Enum.GetValues(typeof(IngredientType)))
             {
                 Host.RegisterResource("IngredientIcons/Ing" + (int)type, Build.Sprite("Ing" + type));

@@ -188,38 +188,21 @@ namespace Tests
             Assert.False(Runner.IsDead);
         }
 
-        public interface IPing : IMessageHandler
-        {
-            void Ping();
-        }
-
-        public class Listener : MessagedMonoBehaviour, IPing
-        {
-            public int pings;
-            public void Ping() => pings++;
-        }
-
-        public class Sleeper : Listener
-        {
-            protected override bool ReceiveWhenDisabled => true;
-        }
-
         [Fact]
-        public void J25_BroadcastReachesTheSubscribedHandlersAndTheLoggerWritesToTheLog()
+        public void J25_BroadcastReachesTheSubscribedHandlersAndTheLoggerWritesToTheLogThenTheConsole()
         {
-            Listener awake = Add<Listener>(), disabled = Add<Listener>(), sleeper = Add<Sleeper>();
-            Add<MessagedMonoBehaviour>();
-            disabled.enabled = false;
-            sleeper.enabled = false;
-            Broadcast.Send<IPing>(p => p.Ping());
-            Assert.Equal((1, 0, 1), (awake.pings, disabled.pings, sleeper.pings));
-            Object.Destroy(sleeper.gameObject);
-            Host.Step();
-            Broadcast.Send<IPing>(p => p.Ping());
-            Assert.Equal((2, 0, 1), (awake.pings, disabled.pings, sleeper.pings));
+            TextWriter console = Console.Out, printed = new StringWriter();
+            Console.SetOut(printed);
+            Start("Messaging");
+            Console.SetOut(console);
+            Assert.Equal(new[] { "Listener", "AlwaysListener", "PlainListener" }.Select(l => l + " hears the first news through UnityLogger"), log);
+            Assert.Equal("AlwaysListener hears the second news through ConsoleLogger\n", printed.ToString().Replace("\r", ""));
 
-            Logger.Current.LogWarning("careful");
-            Assert.Equal("Warning: careful", log.Last());
+            Logger.Current = new UnityLogger();
+            Object.Destroy(Find("AlwaysListener"));
+            Do("wait 0.1");
+            Broadcast.Send<Example.MessagingScene.INewsHandler>(h => h.Hear("the last news"));
+            Assert.Equal(3, log.Count);
         }
     }
 }
