@@ -9,14 +9,12 @@ namespace Tests
     {
         class Resource : ILocaliationResource
         {
-            public string text = "atrapa";
-
             public Dictionary<string, LanguageResource> GetLanguageResources()
             {
                 return new Dictionary<string, LanguageResource>
                 {
                     ["en"] = new LanguageResource("en", new Dictionary<string, string> { ["mock"] = "mock" }),
-                    ["pl"] = new LanguageResource("pl", new Dictionary<string, string> { ["mock"] = text }),
+                    ["pl"] = new LanguageResource("pl", new Dictionary<string, string> { ["mock"] = "atrapa" }),
                 };
             }
         }
@@ -57,6 +55,7 @@ namespace Tests
             Assert.Throws<MissingLocalizedKeyException>(() => words.Get("no.such.key"));
             Assert.Throws<MissingLocalizedKeyException>(() => words.Get("no.such.key", null));
             Assert.Throws<MissingLanguageException>(() => words.ChangeLanguage("xx"));
+            Assert.Throws<MissingLanguageException>(() => new LocalizationService(new Resource(), "xx"));
         }
 
         [Fact]
@@ -69,16 +68,15 @@ namespace Tests
         }
 
         [Fact]
-        public void LoadedResourcesReplaceTheTextsAndReloadRereadsThemInTheCurrentLanguage()
+        public void LoadedResourcesReplaceTheTextsAndReloadBringsBackTheConfiguredOnesInTheCurrentLanguage()
         {
             var resource = new Resource();
             var words = Localizer.Instance;
             words.ChangeLanguage("pl");
             Localizer.Load(resource);
             Assert.Equal(("pl", "atrapa", "[character.level.increase]"), (words.CurrentLanguage, words.Get("mock"), words.Get("character.level.increase")));
-            resource.text = "nowa";
             Localizer.Reload();
-            Assert.Equal(("pl", "nowa"), (words.CurrentLanguage, words.Get("mock")));
+            Assert.Equal(("pl", "Nowy poziom!", "[mock]"), (words.CurrentLanguage, words.Get("character.level.increase"), words.Get("mock")));
         }
 
         [Theory]

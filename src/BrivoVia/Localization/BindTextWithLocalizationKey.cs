@@ -97,11 +97,20 @@ namespace BrivoVia.Localization
       }
     }
 
+    private void OnDestroy()
+    {
+      if (properyChangedNotifier != null)
+      {
+        properyChangedNotifier.OnPropertyChanged -= OnPropertyChange;
+      }
+      base.OnDestroy();
+    }
+
     private void LateUpdate()
     {
       if(UpdateOn == UpdateEvent.LateUpdate)
       {
-        Key = getBindedKeyFromTarget();
+        Key = GetBindedKey();
       }
     }
 
@@ -110,7 +119,7 @@ namespace BrivoVia.Localization
       if (UpdateOn == UpdateEvent.Update)
       {
         Debug.Log("Update key");
-        Key = getBindedKeyFromTarget();
+        Key = GetBindedKey();
         Debug.Log(Key);
       }
     }
@@ -119,7 +128,7 @@ namespace BrivoVia.Localization
     {
       if (UpdateOn == UpdateEvent.FixedUpdate)
       {
-        Key = getBindedKeyFromTarget();
+        Key = GetBindedKey();
       }
     }
 

@@ -21,8 +21,8 @@ namespace BrivoVia.Localization
             DefaultLanguage = defaultLanguage;
             this.resourceProvider = resourceProvider;
             LoadLanguageResources(resourceProvider);
-            ChangeLanguage(defaultLanguage);
             ConfigureDefaultMissingBehaviour();
+            ChangeLanguage(defaultLanguage);
         }
 
         public event Action<string> OnLanguageChanged;

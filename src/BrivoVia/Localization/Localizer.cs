@@ -91,7 +91,7 @@ namespace BrivoVia.Localization
         {
             LoadConfiguration();
             LoadLanguageResources(configuration);
-            Instance.ReloadResources();
+            Instance.LoadResource(resource);
 
             if(Application.isEditor)
             {

@@ -91,14 +91,14 @@ namespace UnityEngine.UI.Extensions {
             _positions = new List<Vector3>();
             if (_screens > 0) {
                 for (var i = 0; i < _screens; i++) {
-                    _scroll_rect.horizontalNormalizedPosition = i * 1f / (_screens - 1);
+                    _scroll_rect.horizontalNormalizedPosition = i * 1f / Math.Max(1, _screens - 1);
                     _positions.Add(_screensContainer.localPosition);
                 }
             }
 
             // With the default _startingScreen of 1 the normalized position is 0, the leftmost
             // page.
-            _scroll_rect.horizontalNormalizedPosition = (_startingScreen - 1) * 1f / (_screens - 1);
+            _scroll_rect.horizontalNormalizedPosition = (_startingScreen - 1) * 1f / Math.Max(1, _screens - 1);
 
             _containerSize = (int) _screensContainer.gameObject.GetComponent<RectTransform>().offsetMax.x;
 
@@ -213,6 +213,9 @@ namespace UnityEngine.UI.Extensions {
         public int CurrentScreen() {
             // absolute value of the container offset
             float absPoz = Math.Abs(_screensContainer.gameObject.GetComponent<RectTransform>().offsetMin.x);
+            // A single page leaves no room to scroll, so it is always page 0.
+            if (_containerSize <= 0)
+                return 0;
             // The clamp keeps the result between 0 and _screens-1. Example with 3 pages and
             // _containerSize 2000: an offset of 1000 gives 1000/2000×3 = 1.5, truncated to page 1;
             // an offset of 2000 is clamped to 1999, giving 2.9985 and page 2.
