@@ -321,7 +321,7 @@ namespace Example
                 choose.Language = language;
                 Words("Language." + language + "Label", choose.transform, 0f, 0f, "language." + language, 160f, 80f, LocalizedText.Case.Normal);
             }
-            Press<PlayerPrefsResetter>("PlayerPrefsResetter", t, 0f, -240f, "settings.deleteData", b => b.Reset);
+            Press<PlayerPrefsResetter>("PlayerPrefsResetter", t, 0f, -240f, "settings.deleteData", b => b.ResetPlayerPrefs);
             Back("SettingsBackButton", t);
             return page;
         }

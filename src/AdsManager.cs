@@ -69,8 +69,7 @@ public class AdsManager : MonoBehaviour
         {
             if (UnityEngine.Advertisements.Advertisement.IsReady())
             {
-                UnityEngine.Advertisements.Advertisement.Show();
-                FireOnAdEnd();
+                UnityEngine.Advertisements.Advertisement.Show(null, new UnityEngine.Advertisements.ShowOptions { resultCallback = result => FireOnAdEnd() });
             }
             else
             {

@@ -73,7 +73,7 @@ public class AlchemyItem : MonoBehaviour
         else
         {
             buyoutPriceTag.SetActive(true);
-            var price = PotionCreator.GetValueOfRequiredIngredients(p.recipe);
+            var price = PotionCreator.GetValueOfMissingIngredients(p.recipe);
             var priceText = buyoutPriceTag.GetComponentInChildren<Text>();
             priceText.text = price.ToString();
             if (CharacterInventory.instance.numOfCoins < price)

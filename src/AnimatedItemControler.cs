@@ -11,6 +11,12 @@ public class AnimatedItemControler : MonoBehaviour
         CharacterController.instance.OnRunStart += StartAnimation;
     }
 
+    void OnDestroy()
+    {
+        CharacterController.instance.OnDeath -= StopAnimation;
+        CharacterController.instance.OnRunStart -= StartAnimation;
+    }
+
     private void StartAnimation()
     {
         if (PauseAnimation)

@@ -272,7 +272,7 @@ public class CharacterStats : MonoBehaviour
         foreach (CollectiblePrefabWithChance pair in baseList)
         {
             if (pair.requiredAlchemyLevel <= this.skills.alchemic) {
-                list.Add(pair);
+                list.Add(new CollectiblePrefabWithChance { prefab = pair.prefab, requiredAlchemyLevel = pair.requiredAlchemyLevel, chance = pair.chance });
                 normalize += pair.chance;
             }
         }

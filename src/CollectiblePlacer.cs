@@ -46,7 +46,7 @@ public class CollectiblePlacer : MonoBehaviour
                 return possibleIngredientPrefabs[i].prefab;
         }
 
-        return null;
+        return possibleIngredientPrefabs[possibleIngredientPrefabs.Count - 1].prefab;
     }
 
 
@@ -63,7 +63,7 @@ public class CollectiblePlacer : MonoBehaviour
                 return goldholderPrefabs[i].prefab;
         }
 
-        return null;
+        return goldholderPrefabs[goldholderPrefabs.Count - 1].prefab;
     }
 
 

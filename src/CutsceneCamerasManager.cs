@@ -5,7 +5,7 @@ using System.Collections.Generic;
 public class CutsceneCamerasManager : MonoBehaviour {
     public float cameraId;
 
-    private int prevCameraId;
+    private int prevCameraId = -1;
     private List<CutsceneCamera> cameras;
 
     void Awake() {

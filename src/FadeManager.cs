@@ -1,7 +1,7 @@
 /*
  * Fades the screen by setting the Animator's "Fade" bool: true fades in and false fades out. One
  * pending callback is kept for each direction, and each new fade replaces the callback for its own
- * direction. Callbacks run only when FadeInEnded or FadeOutEnded is called, and nothing in this
+ * direction (FadeInOut also drops the fade-out one). Callbacks run only when FadeInEnded or FadeOutEnded is called, and nothing in this
  * class calls them.
  */
 using UnityEngine;
@@ -19,6 +19,7 @@ public class FadeManager : MonoBehaviour {
 
 	public void FadeInOut (System.Action onFadeInCompleted, float middleDelay) {
 		onFadeIn = onFadeInCompleted;
+		onFadeOut = null;
 		// This chains the fade-out onto the caller's callback. When the fade-in ends, the caller's
 		// action runs first, and after middleDelay seconds the bool goes back to false.
 		onFadeIn += delegate {

@@ -72,7 +72,7 @@ public class Highscores
 
         if (storedScores.Count > 0)
         {
-            if (score > storedScores[storedScores.Count - 1])
+            if (score > storedScores[storedScores.Count - 1] || storedScores.Count < PlayerPrefs.GetInt(GetGameManifestKey(gameTag), 0))
             {
                 storedScores.Add(score);
                 storedScores.Sort();

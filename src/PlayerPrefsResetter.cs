@@ -6,7 +6,7 @@ using UnityEngine;
 public class PlayerPrefsResetter : MonoBehaviour {
 
 	[ContextMenu("ResetPlayerPrefs")]
-	public void Reset(){
+	public void ResetPlayerPrefs(){
 		PlayerPrefs.DeleteAll();
 	}
 

@@ -32,7 +32,7 @@ public class Potion : InventoryItem
 		{
 			// Example: HardSetTonicCooldown(30) followed by TickTonicCooldown(15) gives 15/30 =
 			// 0.5.
-			return _tonicCooldown/_maxTonicCooldown;
+			return _maxTonicCooldown != 0f ? _tonicCooldown/_maxTonicCooldown : 0f;
 		}
 	}
 	public static void TickTonicCooldown(float time)
@@ -69,9 +69,9 @@ public class Potion : InventoryItem
 		recipe = new Recipe(other.recipe);
 	}
 
-	public static Potion New<T>() where T : Potion
+	public static Potion New<T>() where T : Potion, new()
 	{
-		Potion item = new Item_CatpawBrew();
+		Potion item = new T();
 		// Looks up the CookBook entry named after T's class name and copies its data into the new
 		// item.
 		item.CopyFrom(CookBook.Instance.FindPotion(typeof(T).Name));

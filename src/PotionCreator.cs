@@ -17,7 +17,7 @@ public class PotionCreator
 
     public static bool TryBuyingPotion(Potion potion)
     {
-        int price = GetValueOfRequiredIngredients(potion.recipe);
+        int price = GetValueOfMissingIngredients(potion.recipe);
         if (CharacterInventory.instance.numOfCoins >= price)
         {
             CharacterInventory.instance.TakeCoins(price);

@@ -19,7 +19,7 @@ public class Recipe
     {
         get
         {
-            if (reserched)
+            if (known || reserched)
                 return true;
             if (CharacterStats.instance.level >= requiredLevel)
                 return true;

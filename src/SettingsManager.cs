@@ -107,6 +107,11 @@ public class SettingsManager : MonoBehaviour
         SoundVolume = PlayerPrefs.GetFloat(soundVolumeKey, 1f);
         MusicVolume = PlayerPrefs.GetFloat(musicVolumeKey, 1f);
 
+        if (PlayerPrefs.HasKey(qualityLevelKey))
+        {
+            GFXQualityLevel = PlayerPrefs.GetInt(qualityLevelKey);
+        }
+
         if (PlayerPrefs.HasKey(languageKey))
         {
             Language = PlayerPrefs.GetString(languageKey);

@@ -31,6 +31,11 @@ public class TutorialOverlay : MonoBehaviour
         list.Add(this);
     }
 
+    private void OnDestroy()
+    {
+        list.Remove(this);
+    }
+
     public void OnPanelShow()
     {
         if (TutorialController.instance != null)

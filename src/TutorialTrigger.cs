@@ -73,6 +73,7 @@ public class TutorialTrigger : MonoBehaviour
     {
         if (state == State.waitingForTrigger)
         {
+            state = State.waitingForInput;
             backupCharacterSpeed = CharacterController.instance.speed;
             DifficultyScaler.instance.work = false;
             Go.to(CharacterController.instance, 0.5f, new GoTweenConfig()
@@ -92,7 +93,13 @@ public class TutorialTrigger : MonoBehaviour
                         messageKey = "tutorial.tonic";
                         Potion.tonicCooldown = 0f;
                         CharacterInventory.instance.OnTonicDrink += Continue;
-                        CharacterInventory.instance.OnTonicDrink += () => CharacterInventory.instance.OnTonicDrink -= Continue;
+                        System.Action unsubscribe = null;
+                        unsubscribe = () =>
+                        {
+                            CharacterInventory.instance.OnTonicDrink -= Continue;
+                            CharacterInventory.instance.OnTonicDrink -= unsubscribe;
+                        };
+                        CharacterInventory.instance.OnTonicDrink += unsubscribe;
                     }
                     else
                     {

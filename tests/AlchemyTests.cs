@@ -65,19 +65,19 @@ namespace Tests
         }
 
         [Fact]
-        public void MissingIngredientsAreBoughtAtTheFullRecipePrice()
+        public void OnlyTheMissingIngredientsAreBoughtAndTheHeldOnesAreUsed()
         {
-            Assert.Equal(3 * 10 + 40, PotionCreator.GetValueOfRequiredIngredients(catpaw.recipe));
             Pocket(1, 0);
-            inventory.numOfCoins = 69;
+            Assert.Equal(2 * 10 + 40, PotionCreator.GetValueOfMissingIngredients(catpaw.recipe));
+            inventory.numOfCoins = 59;
             Assert.False(PotionCreator.TryBuyingPotion(catpaw));
-            Assert.Equal(69, inventory.numOfCoins);
+            Assert.Equal(59, inventory.numOfCoins);
             Assert.Empty(inventory.bag);
 
             inventory.numOfCoins = 75;
             Assert.True(PotionCreator.TryBuyingPotion(catpaw));
-            Assert.Equal(5, inventory.numOfCoins);
-            Assert.Equal(5, PlayerPrefs.GetInt("inventoryCoins"));
+            Assert.Equal(15, inventory.numOfCoins);
+            Assert.Equal(15, PlayerPrefs.GetInt("inventoryCoins"));
             Assert.Equal((0, 0), Left());
             Assert.Single(inventory.bag);
         }
@@ -89,6 +89,8 @@ namespace Tests
         {
             PlayerPrefs.SetString("characterLevel", level.ToString());
             Assert.Equal(known, catpaw.recipe.Known);
+            catpaw.recipe.Known = true;
+            Assert.True(catpaw.recipe.Known);
         }
 
         [Fact]

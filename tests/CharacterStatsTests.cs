@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -59,6 +60,22 @@ namespace Tests
         public void DoubleIngredientChanceGrowsSlowerPastTenAlchemy(int alchemic, float chance)
         {
             Assert.Equal(chance, Stats(alchemic: alchemic).GetMasterChanceForIngredient(), 4);
+        }
+
+        [Fact]
+        public void CollectibleChancesAreSharesOfWhatTheAlchemyReachesAndTheBaseListStaysAsGiven()
+        {
+            var given = new List<CollectiblePrefabWithChance>
+            {
+                new CollectiblePrefabWithChance { chance = 0.5f },
+                new CollectiblePrefabWithChance { requiredAlchemyLevel = 5, chance = 0.5f },
+            };
+            var stats = Stats(alchemic: 1);
+            stats.GetPossibleCollectiblesList(out var possible, given);
+            Assert.Equal(1f, Assert.Single(possible).chance);
+            stats.skills.alchemic = 5;
+            stats.GetPossibleCollectiblesList(out possible, given);
+            Assert.Equal(new[] { 0.5f, 0.5f }, possible.Select(c => c.chance));
         }
 
         [Fact]

@@ -17,7 +17,7 @@ namespace Tests
         public void ScoresAreKeptBestFirstUpToTheTrackedCount()
         {
             Highscores.AddGameManifest("run", 3);
-            foreach (int score in new[] { 10, 30, 20, 5, 25 })
+            foreach (int score in new[] { 30, 10, 20, 5, 25 })
                 Assert.True(Highscores.AddScoreIfPossible("run", score));
             Assert.Equal(new[] { 30, 25, 20 }, Highscores.Load("run"));
         }

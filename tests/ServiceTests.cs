@@ -189,6 +189,14 @@ namespace Tests
         }
 
         [Fact]
+        public void ACutsceneCameraWithTheFirstIdIsShownAtTheStart()
+        {
+            var director = Make<CutsceneCamerasManager>(m => new GameObject("Camera0", typeof(Camera), typeof(CutsceneCamera)).transform.SetParent(m.transform, false));
+            Host.Step();
+            Assert.True(director.GetComponentInChildren<Camera>().enabled);
+        }
+
+        [Fact]
         public void J25_BroadcastReachesTheSubscribedHandlersAndTheLoggerWritesToTheLogThenTheConsole()
         {
             TextWriter console = Console.Out, printed = new StringWriter();

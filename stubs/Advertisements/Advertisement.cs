@@ -1,10 +1,24 @@
-// Stand-in for Unity Ads (UnityEngine.Advertisements): prints what it is asked; no ad is ever ready here.
+// Stand-in for Unity Ads (UnityEngine.Advertisements): prints what it is asked; no ad is ever ready here,
+// so a show ends at once as failed.
 namespace UnityEngine.Advertisements
 {
+    public enum ShowResult { Failed, Skipped, Finished }
+
+    public class ShowOptions
+    {
+        public System.Action<ShowResult> resultCallback;
+    }
+
     public static class Advertisement
     {
         public static void Initialize(string appId, bool testMode) { Debug.Log("Advertisement.Initialize(" + appId + ", " + testMode + ")"); }
         public static bool IsReady() { Debug.Log("Advertisement.IsReady() -> false"); return false; }
-        public static void Show() { Debug.Log("Advertisement.Show()"); }
+
+        public static void Show(string zoneId, ShowOptions options)
+        {
+            Debug.Log("Advertisement.Show(" + zoneId + ")");
+            if (options != null && options.resultCallback != null)
+                options.resultCallback(ShowResult.Failed);
+        }
     }
 }
