@@ -1,8 +1,8 @@
 /*
  * Fades the screen by setting the Animator's "Fade" bool: true fades in and false fades out. One
  * pending callback is kept for each direction, and each new fade replaces the callback for its own
- * direction (FadeInOut also drops the fade-out one). Callbacks run only when FadeInEnded or FadeOutEnded is called, and nothing in this
- * class calls them.
+ * direction (FadeInOut also drops the fade-out one). Callbacks run only when FadeInEnded or
+ * FadeOutEnded is called, and nothing in this class calls them.
  */
 using UnityEngine;
 

@@ -2,7 +2,7 @@
 // so a show ends at once as failed.
 namespace UnityEngine.Advertisements
 {
-    public enum ShowResult { Failed, Skipped, Finished }
+    public enum ShowResult { Failed }
 
     public class ShowOptions
     {
@@ -17,8 +17,7 @@ namespace UnityEngine.Advertisements
         public static void Show(string zoneId, ShowOptions options)
         {
             Debug.Log("Advertisement.Show(" + zoneId + ")");
-            if (options != null && options.resultCallback != null)
-                options.resultCallback(ShowResult.Failed);
+            options.resultCallback(ShowResult.Failed);
         }
     }
 }
