@@ -94,9 +94,9 @@ namespace BrivoVia.Localization
             throwExceptionForMissingLanguage = true;
         }
 
-        public void ReplacementTextForMissingKey(string thisKeyIsMissing)
+        public void ReplacementTextForMissingKey(string keyReplacementText)
         {
-            missingKeyReplacementText = thisKeyIsMissing;
+            missingKeyReplacementText = keyReplacementText;
         }
 
         public void ExceptionForMissingKey()
@@ -144,10 +144,10 @@ namespace BrivoVia.Localization
             }
         }
 
-        protected virtual void FireOnLanguageChanged(string obj)
+        protected virtual void FireOnLanguageChanged(string language)
         {
             var handler = OnLanguageChanged;
-            if (handler != null) handler(obj);
+            if (handler != null) handler(language);
         }
 
         public void ReloadResources()

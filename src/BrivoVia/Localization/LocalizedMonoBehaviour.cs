@@ -44,7 +44,7 @@ namespace BrivoVia.Localization
         
     }
 
-    private void OnLanguageChange(string obj)
+    private void OnLanguageChange(string language)
     {
       Localize();
     }

@@ -220,7 +220,7 @@ namespace UnityEngine.UI.Extensions {
             // _containerSize 2000: an offset of 1000 gives 1000/2000×3 = 1.5, truncated to page 1;
             // an offset of 2000 is clamped to 1999, giving 2.9985 and page 2.
             absPoz = Mathf.Clamp(absPoz, 1, _containerSize-1);
-            float calcValue = (float) (absPoz / _containerSize) * _screens;
+            float calcValue = (absPoz / _containerSize) * _screens;
             return (int) calcValue;
         }
         
