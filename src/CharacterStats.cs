@@ -323,8 +323,7 @@ public class CharacterStats : MonoBehaviour
     public int GetRandomNumberOfCoins()
     {
         int greed = instance.skills.greed;
-        int minAdd = greed;
-        minAdd = Mathf.Clamp(greed, 2, 25);
+        int minAdd = Mathf.Clamp(greed, 2, 25);
 
         int maxAdd = minAdd * 2;
 

@@ -37,7 +37,7 @@ public class GameManager : MonoBehaviour
 
     private float currentTimeScale;
 
-    private Coroutine pausedCoroutine;
+    private Coroutine unPauseCoroutine;
 
     public void Awake()
     {
@@ -141,7 +141,7 @@ public class GameManager : MonoBehaviour
     {
         StopUnPauseCorutine();
 
-        pausedCoroutine = DelayedAction(delay, ()=> 
+        unPauseCoroutine = DelayedAction(delay, ()=> 
                                         {
                                             UnPauseGame();
                                         });
@@ -159,9 +159,9 @@ public class GameManager : MonoBehaviour
 
     void StopUnPauseCorutine()
     {
-        if (pausedCoroutine != null)
+        if (unPauseCoroutine != null)
         {
-            StopCoroutine(pausedCoroutine);
+            StopCoroutine(unPauseCoroutine);
         }
     }
 

@@ -15,7 +15,7 @@ public class InventoryBeltSlot : MonoBehaviour
     public Button unequipButton;
 
     private Button button;
-    private Potion p;
+    private Potion potion;
 
     void Awake()
     {
@@ -58,26 +58,26 @@ public class InventoryBeltSlot : MonoBehaviour
             Potion backupPotion = null;
             if (!IsEmpty()) //Maybe potion already in slot?
             {
-                CharacterInventory.instance.personalEquipment.potionBelt.Remove(p);
-                backupPotion = p;
+                CharacterInventory.instance.personalEquipment.potionBelt.Remove(potion);
+                backupPotion = potion;
             }
-            p = inventoryPanel.GetSelectedPotion();
-            if (p != null)
+            potion = inventoryPanel.GetSelectedPotion();
+            if (potion != null)
             {
-                if (p.subtype == PotionType.Defence)
+                if (potion.subtype == PotionType.Defence)
                 {
-                    CharacterInventory.instance.personalEquipment.potionBelt.Add(p); //Put new potion on belt
+                    CharacterInventory.instance.personalEquipment.potionBelt.Add(potion); //Put new potion on belt
                 }
-                else if (p.subtype == PotionType.Tonic)
+                else if (potion.subtype == PotionType.Tonic)
                 {
-                    CharacterInventory.instance.personalEquipment.tonic = p;
+                    CharacterInventory.instance.personalEquipment.tonic = potion;
                 }
-                icon.sprite = p.icon;
-                liquidIcon.sprite = p.liquidIcon;
+                icon.sprite = potion.icon;
+                liquidIcon.sprite = potion.liquidIcon;
                 liquidIcon.gameObject.SetActive(true);
-                CharacterInventory.instance.removeItem(p, 1); //Remove it from bag
+                CharacterInventory.instance.removeItem(potion, 1); //Remove it from bag
                 inventoryPanel.UpdateItemsList(); //Update bag
-                liquidIcon.color = p.tint;
+                liquidIcon.color = potion.tint;
                 unequipButton.gameObject.SetActive(true);
                 SoundManager.instance.Play("PotionEquipped", 0.5f);
             }
@@ -97,17 +97,17 @@ public class InventoryBeltSlot : MonoBehaviour
     {
         if (!IsEmpty())
         {
-            if (p.subtype == PotionType.Defence)
+            if (potion.subtype == PotionType.Defence)
             {
-                CharacterInventory.instance.personalEquipment.potionBelt.Remove(p);
+                CharacterInventory.instance.personalEquipment.potionBelt.Remove(potion);
             }
-            else if (p.subtype == PotionType.Tonic)
+            else if (potion.subtype == PotionType.Tonic)
             {
                 CharacterInventory.instance.personalEquipment.tonic = null;
             }
-            CharacterInventory.instance.addItem(p, 1); //Move it to bag
+            CharacterInventory.instance.addItem(potion, 1); //Move it to bag
             inventoryPanel.UpdateItemsList(); //Update bag
-            p = null;
+            potion = null;
             SoundManager.instance.Play("PotionDeequipped", 0.5f);
         }
         CloseSlotGraphic();
@@ -115,10 +115,10 @@ public class InventoryBeltSlot : MonoBehaviour
 
     private void ConsumePotionInSlot()
     {
-        if (p!= null)
+        if (potion!= null)
         {
-            CharacterInventory.instance.personalEquipment.potionBelt.Remove(p);
-            p = null;
+            CharacterInventory.instance.personalEquipment.potionBelt.Remove(potion);
+            potion = null;
             CloseSlotGraphic();
         }
     }
@@ -139,7 +139,7 @@ public class InventoryBeltSlot : MonoBehaviour
 
     public bool IsEmpty()
     {
-        return p == null;
+        return potion == null;
     }
 
     public bool IsInteractable()

@@ -32,9 +32,9 @@ public class LineChanging: MonoBehaviour {
 	}
 	
 	private Vector3 getDirectionToTrack(int trackId) {
-		Vector3 diffirentce = CalibrationPlanes.instance.calibrationPlanesList[trackId].transform.position - transform.position;
-		Vector3 lateral = new Vector3(diffirentce.x, 0,0);
-		Vector3 longitudinal = new Vector3(0, 0, diffirentce.z);
+		Vector3 difference = CalibrationPlanes.instance.calibrationPlanesList[trackId].transform.position - transform.position;
+		Vector3 lateral = new Vector3(difference.x, 0,0);
+		Vector3 longitudinal = new Vector3(0, 0, difference.z);
 		
 		float lateralDirection = 	Vector3.Dot(lateral, transform.forward);
 		float longitudinalDirection = 	Vector3.Dot(longitudinal, transform.forward);

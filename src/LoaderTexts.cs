@@ -35,8 +35,8 @@ public class LoaderTexts : MonoBehaviour
     {
         for (int i = 0; i < textsCount; i++) 
         {
-            GameObject prefab = textContainer.PlacePrefabAsChild(textPrefab, true);
-            prefab.GetComponent<LocalizedText>().LocalizationKeyChange("loader.text."+(i+1));
+            GameObject textObject = textContainer.PlacePrefabAsChild(textPrefab, true);
+            textObject.GetComponent<LocalizedText>().LocalizationKeyChange("loader.text."+(i+1));
         }
     }
 

@@ -27,10 +27,10 @@ public class ParticleEffects : MonoBehaviour {
     }
 
     public GameObject Play(string name, Vector3 position, Transform parent = null) {
-        var pref = (GameObject)Instantiate(FindParticle(name));
-        pref.transform.parent = parent;
-        pref.transform.localPosition = position;
-        return pref;
+        var effect = (GameObject)Instantiate(FindParticle(name));
+        effect.transform.parent = parent;
+        effect.transform.localPosition = position;
+        return effect;
     }
 
     private GameObject FindParticle(string name) {

@@ -124,15 +124,15 @@ public class SoundManager : MonoBehaviour
                     return sounds[i].clip;
             }
 
-            Transform transo = transform.FindChild(name);
+            Transform transformWithCollection = transform.FindChild(name);
 
 
-            SoundsCollection findSoundsCol = transo.gameObject.GetComponent<SoundsCollection>();
+            SoundsCollection soundsCollection = transformWithCollection.gameObject.GetComponent<SoundsCollection>();
 
-            int randIndex = Random.Range(0, findSoundsCol.sounds.Count);
+            int randIndex = Random.Range(0, soundsCollection.sounds.Count);
 
 
-            return findSoundsCol.sounds[randIndex].clip;
+            return soundsCollection.sounds[randIndex].clip;
         }
     }
 }

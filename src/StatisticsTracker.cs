@@ -13,7 +13,7 @@ public class StatisticsTracker : MonoBehaviour {
     private int _revives;
 
     private bool work;
-    private float velocity;
+    private float frameDistance;
 
     public int score { get; private set; }
     public float distance { get; private set; }
@@ -83,14 +83,14 @@ public class StatisticsTracker : MonoBehaviour {
 
     private void Update() {
         if (work) {
-            velocity = CharacterController.instance.realSpeed*Time.deltaTime;
-            distance += velocity;
+            frameDistance = CharacterController.instance.realSpeed*Time.deltaTime;
+            distance += frameDistance;
             
-            distanceNoStumb += velocity;
-            distanceNoRevive += velocity;
+            distanceNoStumb += frameDistance;
+            distanceNoRevive += frameDistance;
 
-            distanceNoCoins += velocity;
-            distanceNoIngredients += velocity;
+            distanceNoCoins += frameDistance;
+            distanceNoIngredients += frameDistance;
 
             distanceNoCollect = Mathf.Min(distanceNoCoins, distanceNoIngredients);
 

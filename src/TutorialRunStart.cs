@@ -9,9 +9,9 @@ public class TutorialRunStart : MonoBehaviour
             CharacterInventory.instance.addItem(CharacterInventory.instance.personalEquipment.tonic, 1);
         }
 
-        Item_LesserShieldingTonic t = new Item_LesserShieldingTonic();
-        t.CopyFrom(CookBook.Instance.recipes.Find(x => x.potionBaseClass == "Item_LesserShieldingTonic"));
-        CharacterInventory.instance.personalEquipment.tonic = t;
+        Item_LesserShieldingTonic tonic = new Item_LesserShieldingTonic();
+        tonic.CopyFrom(CookBook.Instance.recipes.Find(x => x.potionBaseClass == "Item_LesserShieldingTonic"));
+        CharacterInventory.instance.personalEquipment.tonic = tonic;
         GameManager.instance.StartGame();
     }
 }

@@ -22,7 +22,7 @@ public class UnityAnalyticsIntegration : MonoBehaviour
 
     void LevelUpEvent()
     {
-        string evenName = "LevelUp";
+        string eventName = "LevelUp";
 
         IDictionary<string, object> properties = new Dictionary<string, object>();
 
@@ -34,7 +34,7 @@ public class UnityAnalyticsIntegration : MonoBehaviour
         properties.Add("Agility", CharacterStats.instance.skills.agility);
         properties.Add("Will", CharacterStats.instance.skills.will);
 
-        UnityAnalytics.CustomEvent (evenName, properties);
+        UnityAnalytics.CustomEvent (eventName, properties);
     }
 
     void RunEndedEvent()
