@@ -69,10 +69,11 @@ public class Highscores
             return false;
 
         var storedScores = Load(gameTag);
+        var maxTrackedScores = PlayerPrefs.GetInt(GetGameManifestKey(gameTag), 0);
 
         if (storedScores.Count > 0)
         {
-            if (score > storedScores[storedScores.Count - 1] || storedScores.Count < PlayerPrefs.GetInt(GetGameManifestKey(gameTag), 0))
+            if (score > storedScores[storedScores.Count - 1] || storedScores.Count < maxTrackedScores)
             {
                 storedScores.Add(score);
                 storedScores.Sort();
@@ -84,7 +85,6 @@ public class Highscores
             storedScores.Add(score);
         }
 
-        var maxTrackedScores = PlayerPrefs.GetInt(GetGameManifestKey(gameTag), 0);
         for (int i = 0; i < maxTrackedScores && i < storedScores.Count; ++i)
             PlayerPrefs.SetInt(GetGameScoreKey(gameTag, i), storedScores[i]);
 
