@@ -34,7 +34,7 @@ namespace Tests
             Assert.Equal(levels.OrderBy(l => l), levels);
             AlchemyItem catpaw = items.Single(i => i.mixButton.name == "Mix.Item_CatpawBrew.1");
             Assert.Equal((false, "ALCHEMY LEVEL 2"), (catpaw.regularItem.activeInHierarchy, catpaw.lockedText.text));
-            Assert.Equal(("70", "20"), (Shown("MoneyAmount"), Price("Item_LesserShieldingTonic.1").text)); // two Erryt held, an Aurum missing
+            Assert.Equal(("70", "20"), (Shown("MoneyAmount"), Price("Item_LesserShieldingTonic.1").text)); // the two Erryt needed are held, the Aurum is missing
 
             Do("click Mix.Item_StoneskinBrew.1", "wait 0.1");
             Assert.Equal(("POTION BREWED!", 0), (Shown("NotificationText"), Inventory.ingredientsPocket[0].quantity));
